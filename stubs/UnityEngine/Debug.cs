@@ -1,0 +1,12 @@
+// Stands in for Unity's engine runtime: Debug, printing to standard output.
+using System;
+
+namespace UnityEngine
+{
+  public static class Debug
+  {
+    public static void Log(object message) => Console.Out.WriteLine(message);
+
+    public static void LogError(object message) => Console.Out.WriteLine("ERROR: " + message);
+  }
+}

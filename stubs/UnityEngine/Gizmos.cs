@@ -1,0 +1,12 @@
+// Stands in for UnityEngine.Gizmos: there is no editor view, so nothing is drawn.
+namespace UnityEngine
+{
+  public static class Gizmos
+  {
+    public static Color color { get; set; }
+
+    public static void DrawLine(Vector3 from, Vector3 to) { }
+
+    public static void DrawWireCube(Vector3 center, Vector3 size) { }
+  }
+}

@@ -1,0 +1,7 @@
+// Stands in for 2D Toolkit's tk2dSlicedSprite.
+using UnityEngine;
+
+public class tk2dSlicedSprite : tk2dBaseSprite
+{
+  public Vector2 dimensions { get; set; }
+}
