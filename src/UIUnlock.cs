@@ -112,10 +112,10 @@ public class UIUnlock : MonoBehaviour
         {
             // calculate total monies
             int monies = 0;
-            // Only MONEY rewards count toward the coins that fly to the counter.
+            // Only Monies rewards count toward the coins that fly to the counter.
             foreach ( Reward reward in achievement.Rewards )
             {
-                if ( reward.type == REWARDTYPE.MONEY )
+                if ( reward.type == RewardType.Monies )
                 {
                     monies += reward.value;
                 }

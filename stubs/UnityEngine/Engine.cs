@@ -78,9 +78,12 @@ namespace UnityEngine
       foreach (Transform child in go.transform) MakePrefab(child.gameObject);
     }
 
-    /// <summary>Forgets every object and all engine state, without messages.</summary>
+    /// <summary>Destroys every object (the live ones with OnDisable and OnDestroy) and forgets all engine state.</summary>
     public static void Reset()
     {
+      // Live objects first get OnDisable, so that they leave the game's static events.
+      foreach (GameObject g in objects.ToArray())
+        if (!g.destroyed && !g.asset && g.transform.parent == null) DestroyNow(g, true);
       foreach (GameObject g in objects)
       {
         g.destroyed = true;

@@ -100,7 +100,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
     if (_clip != null)
     {
       _time = 0f;
-      Enter(currFrame);
+      Enter(currFrame % _clip.frames.Length);
     }
   }
 

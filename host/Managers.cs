@@ -1,0 +1,79 @@
+using TordaVio;
+using UnityEngine;
+
+/// <summary>
+/// The objects that outlive scenes, created once before the first scene, with the data files and the
+/// pools they hold.
+/// </summary>
+public static class Managers
+{
+  /// <summary>
+  /// Every sound the scripts play, each a pool entry sfx&lt;Name&gt;.
+  /// </summary>
+  static readonly string[] Sounds =
+  {
+    "Boss1Attack", "Boss1Hop", "Boss2Gust", "Boss2Roar", "Boss2Walk", "Boss3Raise", "Boss3Snort", "Boss3Speed",
+    "Boss3Spell", "Boss4Spell", "BreadCombo", "BreadCooked", "BreadFloat", "Button", "CutsceneSFX1", "CutsceneSFX2",
+    "CutsceneSFX3", "CutsceneSFX4", "CutsceneSFX5", "CutsceneSFX6", "EnemyHitA2", "EnemyHitB1", "EnemyHitC3",
+    "EnemyHitG1", "Error1", "EyeFlash", "Flame", "FrameSlide", "Growl", "HappyFace", "Hover", "KeyPress", "LadAttack",
+    "Lightning", "MobWalk", "Perfect", "SelectTarget", "SkullBonk", "SkullDrop", "SkullHit", "StarGet", "SweatDrop",
+    "UITick", "Unlock", "Coin", "BossDeath"
+  };
+
+  public static void Create()
+  {
+    GameObject root = Build.Obj("Managers");
+    root.AddComponent<DontDestroy>();
+    root.AddComponent<SteamManager>();
+    root.AddComponent<LoadManager>();
+    root.AddComponent<SettingsManager>();
+    root.AddComponent<TimeManager>();
+    root.AddComponent<UIManager>();
+    root.AddComponent<tk2dUIManager>();
+    root.AddComponent<EarlyAccessManager>();
+    root.AddComponent<AchievementManager>().database = Build.Data("achievements.xml");
+    root.AddComponent<BakerManager>().database = Build.Data("bakers.xml");
+    root.AddComponent<MapManager>().database = Build.Data("maps.xml");
+    root.AddComponent<PaletteManager>().database = Build.Data("palettes.xml");
+    root.AddComponent<TrinketManager>().database = Build.Data("trinkets.xml");
+    root.AddComponent<AudioSource>();
+    root.AddComponent<AudioManager>();
+    root.AddComponent<UnlockManager>();
+
+    SuperHax hax = root.AddComponent<SuperHax>();
+    hax.enemyDB = Build.Data("enemies.xml");
+    hax.achievementDB = Build.Data("achievements.xml");
+    hax.bakerDB = Build.Data("bakers.xml");
+    hax.mapDB = Build.Data("maps.xml");
+    hax.paletteDB = Build.Data("palettes.xml");
+    hax.skullDB = Build.Data("trinkets.xml");
+
+    PoolShark pool = root.AddComponent<PoolShark>();
+    foreach (string sound in Sounds)
+      pool.prefabs.Add(Prefab(Build.Make<AudioSource>("sfx" + sound).gameObject));
+    pool.prefabs.Add(Prefab(Coin("LargeMonies", 10)));
+    pool.prefabs.Add(Prefab(Coin("SmallMonies", 1)));
+
+    UIUnlock unlock = Build.Make<UIUnlock>("Unlock", root.transform);
+    unlock.largeMoniesPrefab = "LargeMonies";
+    unlock.smallMoniesPrefab = "SmallMonies";
+    Build.Make<UIMessage>("Message", root.transform);
+    Build.Fill(root);
+  }
+
+  /// <summary>
+  /// A coin that flies to its end point and pays out.
+  /// </summary>
+  public static GameObject Coin(string name, int value)
+  {
+    MoniesObject coin = Build.Make<MoniesObject>(name);
+    Build.Fill(coin.gameObject);
+    return coin.gameObject;
+  }
+
+  static GameObject Prefab(GameObject go)
+  {
+    Engine.MakePrefab(go);
+    return go;
+  }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How fast a customer walks; a higher value is faster.
+/// </summary>
+public enum Speed
+{
+  Slow,
+  Normal,
+  Fast
+}
