@@ -53,12 +53,23 @@ public static class Managers
       pool.prefabs.Add(Prefab(Build.Make<AudioSource>("sfx" + sound).gameObject));
     pool.prefabs.Add(Prefab(Coin("LargeMonies", 10)));
     pool.prefabs.Add(Prefab(Coin("SmallMonies", 1)));
+    Build.Fill(root);
+  }
 
-    UIUnlock unlock = Build.Make<UIUnlock>("Unlock", root.transform);
+  /// <summary>
+  /// The pop-ups of UnlockManager, which releases its items on the zone maps only. They are made
+  /// after the map's own objects, so that the Return that closes one is not also taken by the wagon.
+  /// </summary>
+  public static void Popups(Transform parent)
+  {
+    UIUnlock unlock = Build.Make<UIUnlock>("Unlock", parent);
     unlock.largeMoniesPrefab = "LargeMonies";
     unlock.smallMoniesPrefab = "SmallMonies";
-    Build.Make<UIMessage>("Message", root.transform);
-    Build.Fill(root);
+    unlock.mainContainer = Build.Obj("Popup", unlock.transform);
+    Build.Button("Close", unlock.mainContainer.transform, unlock, "Hide").selectOnEnable = true;
+    UIMessage message = Build.Make<UIMessage>("Message", parent);
+    message.window = Build.Obj("Window", message.transform);
+    Build.Button("Close", message.window.transform, message, "Hide").selectOnEnable = true;
   }
 
   /// <summary>
@@ -67,6 +78,9 @@ public static class Managers
   public static GameObject Coin(string name, int value)
   {
     MoniesObject coin = Build.Make<MoniesObject>(name);
+    coin.gameObject.AddComponent<Rigidbody2D>();
+    coin.value = value;
+    coin.sfx = "Coin";
     Build.Fill(coin.gameObject);
     return coin.gameObject;
   }
