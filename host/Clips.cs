@@ -26,7 +26,8 @@ public static class Clips
     {
       if (_library == null)
       {
-        var names = new List<string> { "Default", "TrinketTeabags", "WagonMove", "WagonIdle", "CageSwing", "CageIdle", "FireIdle", "FireDead", "CS08HuntressAttack", "OldManTitleSleep" };
+        var names = new List<string> { "Default", "TrinketTeabags", "WagonMove", "WagonIdle", "CageSwing", "CageIdle", "FireIdle", "FireDead", "CS08HuntressAttack", "OldManTitleSleep",
+          "Walk", "WalkBread", "Hit", "Speed", "Happy", "SpawnDrone" };
         foreach (string boss in new[] { "OldMan", "Necromancer", "Dragon", "BreadEaterPlant", "IceMage" })
           foreach (string suffix in new[] { "Idle", "Walk", "Attack", "Dead", "Casting" })
             names.Add(boss + suffix);
