@@ -14,10 +14,11 @@ public class GameTests
   /// <summary>
   /// From the title, the level of the given map, as the zone map starts it.
   /// </summary>
-  static Play Level(string mapID)
+  static Play Level(string mapID, System.Action prepare = null)
   {
     var p = new Play().Boot();
     p.Do("wait 2", "Return", "wait 1", "Return", "wait 1");
+    prepare?.Invoke();
     SD.Save("selectedMap", MapManager.Instance.Get(mapID).ID, User);
     LoadManager.Instance.LoadScene("Game");
     p.Do("wait 0.1");
@@ -54,9 +55,9 @@ public class GameTests
   /// <summary>
   /// Knocks out each customer once it holds its bread: its type targeted with D, its combo typed.
   /// </summary>
-  static void Serve(Play p)
+  static void Serve(Play p, System.Func<bool> until = null)
   {
-    while (!GameManager.isGameOver)
+    while (!GameManager.isGameOver && !(until?.Invoke() ?? false))
     {
       IKillable next = EnemyManager.Instance.GetNextWithBread();
       if (TimeManager.isPaused)
@@ -95,6 +96,7 @@ public class GameTests
     Assert.Equal(5, SD.Load("lifetimeEnemyKOs", User, 0));
     Assert.Equal(25, SD.Load("lifetimeMonies", User, 0));
     Assert.Contains(15, SD.LoadList("achievementIndex", User, new List<int>()));
+    Assert.Contains("[Steam] Achievement set", p.Log);
     Assert.Contains(2, SD.LoadList("paletteIndex", User, new List<int>()));
     for (int i = 0; i < 4 && p.Scene != "MapZone1"; i++)
       p.Do("Return", "wait 2");
@@ -217,5 +219,24 @@ public class GameTests
     p.Do("Escape", "wait 0.1");
     Assert.DoesNotContain("Customer:", p.Screen);
     Assert.False(TimeManager.isPaused);
+  }
+
+  [Fact]
+  public void ChosenBakerPlaysTheLevelAndTheWagonSkullIsThrown()
+  {
+    using var p = Level("Z1M3", () =>
+    {
+      SD.Save("bakerType", (int)BakerType.Cat, User);
+      SD.SaveList("trinketIndex", new List<int> { TrinketManager.Instance.Get(TrinketType.FlameSkull).ID }, User);
+      SD.Save("wagonTrinket3", 0, User);
+    });
+    GameObject root = GameObject.Find("Game");
+    Bake(p);
+    p.Do("wait 2");
+    Assert.Equal("CatIdle", root.transform.GetComponentInChildren<PlayerAnimation>().character.CurrentClip.name);
+    SkullAnimation skull = null;
+    Serve(p, () => skull = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+      .SelectMany(g => g.GetComponentsInChildren<SkullAnimation>()).FirstOrDefault());
+    Assert.Equal("FlameSkull", skull.animator.CurrentClip.name);
   }
 }

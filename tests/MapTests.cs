@@ -64,6 +64,19 @@ public class MapTests
     Assert.Equal(1, SD.Load("currentZone", User, 0));
   }
 
+  [Fact]
+  public void StoryCutsceneLeftWithSkipIsNotShownOnTheNextVisit()
+  {
+    using var p = ToMap(5, ("watched_Cutscene02", false));
+    Assert.Equal("Cutscene02", p.Scene);
+    p.Do("Return", "wait 1");
+    Assert.Equal("MapZone1", p.Scene);
+    Assert.True(SD.Load("watched_Cutscene02", User, false));
+    LoadManager.Instance.LoadScene("MapLoader");
+    p.Do("wait 1");
+    Assert.Equal("MapZone1", p.Scene);
+  }
+
   static void ClosePopups(Play p)
   {
     p.Do("wait 3");

@@ -22,6 +22,14 @@ public class tk2dSpriteAnimator : MonoBehaviour
   private bool _playing;
   private bool _paused;
 
+  /// <summary>
+  /// The clip playing or last played (null before any).
+  /// </summary>
+  public tk2dSpriteAnimationClip CurrentClip
+  {
+    get { return _clip; }
+  }
+
   public virtual tk2dBaseSprite Sprite
   {
     get { return GetComponent<tk2dBaseSprite>(); }
