@@ -88,6 +88,26 @@ public static class Build
   }
 
   /// <summary>
+  /// A text mesh showing text.
+  /// </summary>
+  public static tk2dTextMesh Text(string name, Transform parent, string text = "")
+  {
+    tk2dTextMesh mesh = Make<tk2dTextMesh>(name, parent);
+    mesh.text = text;
+    return mesh;
+  }
+
+  /// <summary>
+  /// Makes go, with its placeholders, an asset to Instantiate.
+  /// </summary>
+  public static GameObject Prefab(GameObject go)
+  {
+    Fill(go);
+    Engine.MakePrefab(go);
+    return go;
+  }
+
+  /// <summary>
   /// A silent clip of the given length.
   /// </summary>
   public static AudioClip Clip(string name, float seconds)

@@ -44,7 +44,7 @@ public static class GameScene
     enemies.bossSpawnPoint = Point("BossSpawnPoint", t, 5, Ground);
     enemies.clock = Build.Make<tk2dSprite>("Clock", t);
     EnemyDrone drone = Build.Make<EnemyDrone>("Drone");
-    Text("Drone", drone.transform, "DRONE");
+    Build.Text("Drone", drone.transform, "DRONE");
     // Not filled: the bot it buys for is given when it is launched.
     Engine.MakePrefab(drone.gameObject);
     enemies.enemyPrefabs = new List<GameObject>();
@@ -73,11 +73,11 @@ public static class GameScene
     ContentOrganizer frames = Build.Make<ContentOrganizer>("Frames", t);
     frames.xSpacing = 1.5f;
     targeter.frameParent = frames.transform;
-    targeter.keyHints = Text("TargetKeys", t, "A / D").gameObject;
+    targeter.keyHints = Build.Text("TargetKeys", t, "A / D").gameObject;
     EnemyTargetFrame frame = Build.Make<EnemyTargetFrame>("Frame");
     frame.borderSelected = Build.Make<tk2dSlicedSprite>("Target", frame.transform);
     frame.borderSelected.gameObject.AddComponent<tk2dTextMesh>();
-    targeter.framePrefab = Prefab(frame.gameObject);
+    targeter.framePrefab = Build.Prefab(frame.gameObject);
     Build.Make<TargetArrow>("TargetArrow", t);
     SkullSpawner spawner = Build.Make<SkullSpawner>("SkullSpawner", t);
     spawner.transform.localPosition = new Vector3(-2, -2);
@@ -87,7 +87,7 @@ public static class GameScene
     // A skull that hits its target falls away, so each combo throws a new one.
     skull.AddComponent<SkullLogic_Default>().comboAllowed = false;
     skull.AddComponent<SkullAnimation>().animator = (tk2dSpriteAnimator)Build.Add(skull, typeof(tk2dSpriteAnimator));
-    spawner.skullPrefabDefault = Prefab(skull);
+    spawner.skullPrefabDefault = Build.Prefab(skull);
     Build.Add(Build.Obj("SkullCage", t), typeof(tk2dSpriteAnimator)).gameObject.AddComponent<SkullCageObject>();
 
     // The stage: the baker jumps from the oven to the skulls when the baking is done.
@@ -113,7 +113,7 @@ public static class GameScene
     Build.Make<CameraTarget>("CameraTarget", t);
     CloudSpawner clouds = Build.Make<CloudSpawner>("Clouds", t);
     clouds.spawnArea = new Vector2(20, 4);
-    clouds.cloudPrefab = Prefab(Build.Make<tk2dSprite>("Cloud").gameObject.AddComponent<CloudObject>().gameObject);
+    clouds.cloudPrefab = Build.Prefab(Build.Make<tk2dSprite>("Cloud").gameObject.AddComponent<CloudObject>().gameObject);
     MusicPlayer music = Build.Make<MusicPlayer>("Music", t);
     for (int i = 0; i < 4; i++)
       music.sources.Add(Build.Make<AudioSource>("Layer" + i, music.transform));
@@ -124,8 +124,8 @@ public static class GameScene
     // Windows that pause the level until Escape: new customers first, then the tutorials and hints.
     NewCustomerModal card = Build.Make<NewCustomerModal>("NewCustomer", t);
     card.containerWindow = Build.Obj("Card", card.transform, false);
-    card.labelName = Text("Customer", card.containerWindow.transform);
-    card.labelDescription = Text("About", card.containerWindow.transform);
+    card.labelName = Build.Text("Customer", card.containerWindow.transform);
+    card.labelDescription = Build.Text("About", card.containerWindow.transform);
     card.combo = Build.Make<KeyComboDisplay>("CardKeys", card.containerWindow.transform);
     card.combo.eventsEnabled = false;
     card.combo.keyPrefab = Key("CardKey");
@@ -142,14 +142,14 @@ public static class GameScene
     UIGameOver over = Build.Make<UIGameOver>("GameOver", t);
     over.window = Build.Obj("Results", over.transform, false);
     Transform w = over.window.transform;
-    over.headerLabel = Text("Header", w);
-    over.breadSoldLabel = Text("BreadSold", w);
-    over.breadTakenLabel = Text("BreadTaken", w);
-    over.moniesLabel = Text("Monies", w);
+    over.headerLabel = Build.Text("Header", w);
+    over.breadSoldLabel = Build.Text("BreadSold", w);
+    over.breadTakenLabel = Build.Text("BreadTaken", w);
+    over.moniesLabel = Build.Text("Monies", w);
     over.stars = new GameObject[3];
     for (int i = 0; i < 3; i++)
-      over.stars[i] = Text("Star" + (i + 1), w, "*").gameObject;
-    over.perfectMedal = Text("Medal", w, "PERFECT").gameObject;
+      over.stars[i] = Build.Text("Star" + (i + 1), w, "*").gameObject;
+    over.perfectMedal = Build.Text("Medal", w, "PERFECT").gameObject;
     UINavigator next = Build.Button("Continue", w, over, "Continue");
     next.selectOnEnable = true;
     Build.Column(next, Build.Button("Retry", w, over, "Retry"), Build.Button("Exit", w, over, "Exit"));
@@ -180,9 +180,9 @@ public static class GameScene
     }
     go.AddComponent<EnemyGuarder>();
     go.AddComponent<EnemyAnimation>().type = type;
-    go.AddComponent<EnemyDebug>().labelIndex = Text(type.ToString(), go.transform);
+    go.AddComponent<EnemyDebug>().labelIndex = Build.Text(type.ToString(), go.transform);
     Build.Make<EnemyHealth>("Health", go.transform);
-    return Prefab(go);
+    return Build.Prefab(go);
   }
 
   /// <summary>
@@ -199,9 +199,9 @@ public static class GameScene
     go.AddComponent<BossAnimation>();
     T logic = go.AddComponent<T>();
     set?.Invoke(logic);
-    Text("Boss", go.transform, type.ToString().ToUpper());
+    Build.Text("Boss", go.transform, type.ToString().ToUpper());
     Build.Make<EnemyHealth>("Health", go.transform);
-    return Prefab(go);
+    return Build.Prefab(go);
   }
 
   /// <summary>
@@ -213,7 +213,7 @@ public static class GameScene
     minion.gameObject.AddComponent<Rigidbody2D>();
     minion.type = type;
     minion.delay = 1;
-    return Prefab(minion.gameObject);
+    return Build.Prefab(minion.gameObject);
   }
 
   /// <summary>
@@ -222,17 +222,10 @@ public static class GameScene
   static GameObject Key(string name)
   {
     KeySprite key = Build.Make<KeySprite>("Key");
-    Text(name, key.transform);
+    Build.Text(name, key.transform);
     key.unpressed = Build.Obj("Unpressed", key.transform);
     key.pressed = Build.Obj("Pressed", key.transform, false);
-    return Prefab(key.gameObject);
-  }
-
-  static GameObject Prefab(GameObject go)
-  {
-    Build.Fill(go);
-    Engine.MakePrefab(go);
-    return go;
+    return Build.Prefab(key.gameObject);
   }
 
   #endregion
@@ -246,16 +239,9 @@ public static class GameScene
     return point;
   }
 
-  static tk2dTextMesh Text(string name, Transform parent, string text = "")
-  {
-    tk2dTextMesh mesh = Build.Make<tk2dTextMesh>(name, parent);
-    mesh.text = text;
-    return mesh;
-  }
-
   static GameObject Hidden(string name, Transform parent, string text)
   {
-    GameObject go = Text(name, parent, text).gameObject;
+    GameObject go = Build.Text(name, parent, text).gameObject;
     go.SetActive(false);
     return go;
   }

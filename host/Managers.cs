@@ -50,9 +50,9 @@ public static class Managers
 
     PoolShark pool = root.AddComponent<PoolShark>();
     foreach (string sound in Sounds)
-      pool.prefabs.Add(Prefab(Build.Make<AudioSource>("sfx" + sound).gameObject));
-    pool.prefabs.Add(Prefab(Coin("LargeMonies", 10)));
-    pool.prefabs.Add(Prefab(Coin("SmallMonies", 1)));
+      pool.prefabs.Add(Build.Prefab(Build.Make<AudioSource>("sfx" + sound).gameObject));
+    pool.prefabs.Add(Build.Prefab(Coin("LargeMonies", 10)));
+    pool.prefabs.Add(Build.Prefab(Coin("SmallMonies", 1)));
     Build.Fill(root);
   }
 
@@ -81,13 +81,6 @@ public static class Managers
     coin.gameObject.AddComponent<Rigidbody2D>();
     coin.value = value;
     coin.sfx = "Coin";
-    Build.Fill(coin.gameObject);
     return coin.gameObject;
-  }
-
-  static GameObject Prefab(GameObject go)
-  {
-    Engine.MakePrefab(go);
-    return go;
   }
 }

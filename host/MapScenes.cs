@@ -66,13 +66,13 @@ public static class MapScenes
 
     UIZoneMapInfo info = Build.Make<UIZoneMapInfo>("LevelInfo", t);
     info.window = Build.Obj("Window", info.transform);
-    info.labelName = Label("Level", info.window.transform);
+    info.labelName = Build.Text("Level", info.window.transform);
     info.info = Build.Obj("Results", info.window.transform);
-    info.labelBreadSold = Label("Sold", info.info.transform);
-    info.labelBreadTaken = Label("Taken", info.info.transform);
-    info.labelMonies = Label("Monies", info.info.transform);
+    info.labelBreadSold = Build.Text("Sold", info.info.transform);
+    info.labelBreadTaken = Build.Text("Taken", info.info.transform);
+    info.labelMonies = Build.Text("Monies", info.info.transform);
     info.locked = Build.Obj("Locked", info.window.transform);
-    info.labelTeabags = Label("Unlock", info.locked.transform);
+    info.labelTeabags = Build.Text("Unlock", info.locked.transform);
     Counters(t);
 
     // The top menu comes before the windows (its clicks are hooked once they exist), so that Escape in a
@@ -94,9 +94,9 @@ public static class MapScenes
 
     UIMap map = Build.Make<UIMap>("UIMap", t);
     map.zoneButton = top[1].gameObject;
-    map.shopLockIcon = Label("ShopLocked", top[0].transform, "LOCKED").gameObject;
+    map.shopLockIcon = Build.Text("ShopLocked", top[0].transform, "LOCKED").gameObject;
     map.shopMessage = Build.Make<UIShopMessage>("ShopMessage", t, false);
-    Label("Message", map.shopMessage.transform, "NOT ENOUGH TEA BAGS: GET MORE AT THE SHOP");
+    Build.Text("Message", map.shopMessage.transform, "NOT ENOUGH TEA BAGS: GET MORE AT THE SHOP");
     Build.Button("Shop", map.shopMessage.transform, map, "LoadShop").selectOnEnable = true;
 
     UIWindow zones = Build.Make<UIWindow>("ZonesWindow", t, false);
@@ -106,7 +106,7 @@ public static class MapScenes
       UIZoneListItem item = Item<UIZoneListItem>("Zone" + z, zones.transform, "Select", 0);
       item.zone = (Zone)(z - 1);
       item.requiredMap = z > 1 ? (z - 2) * 12 + 9 : -1;
-      Label(item.name, item.transform, ZoneNames[z - 1]);
+      Build.Text(item.name, item.transform, ZoneNames[z - 1]);
       zoneNavs.Add(item.GetComponent<UINavigator>());
     }
     zoneNavs[0].selectOnEnable = true;
@@ -179,19 +179,19 @@ public static class MapScenes
     UIAchievements window = go.AddComponent<UIAchievements>();
     window.grid = grid;
     Pages(window, grid, 3);
-    window.labelPage = Label("Page", go.transform);
-    window.labelDescription = Label("Description", go.transform);
+    window.labelPage = Build.Text("Page", go.transform);
+    window.labelDescription = Build.Text("Description", go.transform);
     window.progressBar = Build.Obj("ProgressBar", go.transform);
-    window.labelProgress = Label("Progress", window.progressBar.transform);
-    window.rewardHeader = Label("Rewards", go.transform, "REWARDS").gameObject;
+    window.labelProgress = Build.Text("Progress", window.progressBar.transform);
+    window.rewardHeader = Build.Text("Rewards", go.transform, "REWARDS").gameObject;
     window.rewardOrganizer = Build.Make<ContentOrganizer>("RewardList", go.transform);
     Transform rewards = window.rewardOrganizer.transform;
     window.moniesReward = Build.Obj("MoniesReward", rewards);
-    window.labelMonies = Label("RewardMonies", window.moniesReward.transform);
+    window.labelMonies = Build.Text("RewardMonies", window.moniesReward.transform);
     window.paletteReward = Build.Obj("PaletteReward", rewards);
-    window.labelPalette = Label("RewardPalette", window.paletteReward.transform);
-    window.bakerReward = Label("RewardBaker", rewards, "BAKER").gameObject;
-    window.trinketReward = Label("RewardTrinket", rewards, "TRINKET").gameObject;
+    window.labelPalette = Build.Text("RewardPalette", window.paletteReward.transform);
+    window.bakerReward = Build.Text("RewardBaker", rewards, "BAKER").gameObject;
+    window.trinketReward = Build.Text("RewardTrinket", rewards, "TRINKET").gameObject;
     return window;
   }
 
@@ -203,15 +203,12 @@ public static class MapScenes
     foreach (UICustomerIndexItem item in Grid<UICustomerIndexItem>("Customer", window.indexParent, 9, null))
       item.parent = item.gameObject;
     Pages(window, window.indexParent, 3);
-    window.enemyName = Label("CustomerName", window.transform);
-    window.enemyDescription = Label("CustomerDescription", window.transform);
-    window.labelPage = Label("Page", window.transform);
+    window.enemyName = Build.Text("CustomerName", window.transform);
+    window.enemyDescription = Build.Text("CustomerDescription", window.transform);
+    window.labelPage = Build.Text("Page", window.transform);
     window.keyCombo = Build.Make<KeyComboDisplay>("Combo", window.transform);
     window.keyCombo.eventsEnabled = false;
-    KeySprite key = Build.Make<KeySprite>("Key", window.transform);
-    Build.Fill(key.gameObject);
-    Engine.MakePrefab(key.gameObject);
-    window.keyCombo.keyPrefab = key.gameObject;
+    window.keyCombo.keyPrefab = Build.Prefab(Build.Make<KeySprite>("Key", window.transform).gameObject);
     return window;
   }
 
@@ -224,11 +221,11 @@ public static class MapScenes
     foreach (UIBakerIndexItem item in Grid<UIBakerIndexItem>("Baker", window.indexParent, 3, "Select"))
     {
       item.parent = item.gameObject;
-      item.lockSprite = Label(item.name, item.transform, "LOCKED").gameObject;
-      item.selectedSprite = Label(item.name, item.transform, "CHOSEN").gameObject;
+      item.lockSprite = Build.Text(item.name, item.transform, "LOCKED").gameObject;
+      item.selectedSprite = Build.Text(item.name, item.transform, "CHOSEN").gameObject;
     }
     Pages(window, window.indexParent, 3);
-    window.labelPage = Label("Page", window.transform);
+    window.labelPage = Build.Text("Page", window.transform);
     return window;
   }
 
@@ -256,12 +253,12 @@ public static class MapScenes
     for (int i = 0; i < window.itemsPerPage; i++)
     {
       UIPaletteItem item = Item<UIPaletteItem>("Palette" + (i + 1), window.listParent, "SelectPalette", 1);
-      item.label = Label(item.name, item.transform);
-      item.selectedSprite = Label(item.name, item.transform, "CHOSEN").gameObject;
+      item.label = Build.Text(item.name, item.transform);
+      item.selectedSprite = Build.Text(item.name, item.transform, "CHOSEN").gameObject;
       navs.Add(item.nav);
     }
     Build.Column(navs.ToArray());
-    window.labelPage = Label("Page", window.transform);
+    window.labelPage = Build.Text("Page", window.transform);
     return window;
   }
 
@@ -313,7 +310,7 @@ public static class MapScenes
     for (int i = 1; i <= 4; i++)
     {
       UIShopItem slot = Item<UIShopItem>(i < 4 ? "Item" + i : "TeaBags", t, null, 0);
-      slot.labelPrice = Label(slot.name, slot.transform);
+      slot.labelPrice = Build.Text(slot.name, slot.transform);
       slot.nav.waitForWindows = true;
       navs.Add(slot.nav);
       if (i < 4)
@@ -331,8 +328,8 @@ public static class MapScenes
     shop.teabagWindow = window;
     window.amountNav = Build.Make<UINavigator>("Amount", window.transform);
     window.amountNav.selectOnEnable = true;
-    window.labelAmount = Label("Amount", window.transform);
-    window.labelCost = Label("Cost", window.transform);
+    window.labelAmount = Build.Text("Amount", window.transform);
+    window.labelCost = Build.Text("Cost", window.transform);
     Counters(t);
     Build.Fill(root);
   }
@@ -340,15 +337,8 @@ public static class MapScenes
   static void Counters(Transform t)
   {
     UITotalMonies monies = Build.Make<UITotalMonies>("Counters", t);
-    monies.label = Label("TotalMonies", monies.transform);
-    monies.gameObject.AddComponent<UITotalTeabags>().label = Label("TotalTeaBags", monies.transform);
-  }
-
-  static tk2dTextMesh Label(string name, Transform parent, string text = "")
-  {
-    tk2dTextMesh label = Build.Make<tk2dTextMesh>(name, parent);
-    label.text = text;
-    return label;
+    monies.label = Build.Text("TotalMonies", monies.transform);
+    monies.gameObject.AddComponent<UITotalTeabags>().label = Build.Text("TotalTeaBags", monies.transform);
   }
 
   /// <summary>
