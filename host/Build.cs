@@ -98,11 +98,14 @@ public static class Build
   }
 
   /// <summary>
-  /// Makes go, with its placeholders, an asset to Instantiate.
+  /// Makes go, with its placeholders, an asset to Instantiate; one that draws anything takes the
+  /// palette when it is spawned.
   /// </summary>
   public static GameObject Prefab(GameObject go)
   {
     Fill(go);
+    if (go.GetComponentsInChildren<Renderer>(true).Length > 0)
+      go.AddComponent<PaletteSwapper>();
     Engine.MakePrefab(go);
     return go;
   }

@@ -45,6 +45,7 @@ public static class GameScene
     enemies.clock = Build.Make<tk2dSprite>("Clock", t);
     EnemyDrone drone = Build.Make<EnemyDrone>("Drone");
     Build.Text("Drone", drone.transform, "DRONE");
+    drone.gameObject.AddComponent<PaletteSwapper>();
     // Not filled: the bot it buys for is given when it is launched.
     Engine.MakePrefab(drone.gameObject);
     enemies.enemyPrefabs = new List<GameObject>();
@@ -159,13 +160,15 @@ public static class GameScene
   #region Prefabs
 
   /// <summary>
-  /// A customer: moved by hand on the ground (the body only flies when knocked back or out), with its
-  /// spawn number shown under its type's name.
+  /// A customer: moved by hand on the ground (the body only flies, and falls back fast, when knocked
+  /// back or out), with its spawn number shown under its type's name.
   /// </summary>
   static GameObject Enemy(EnemyType type, GameObject drone)
   {
     GameObject go = Build.Obj("Enemy" + type);
-    go.AddComponent<Rigidbody2D>().simulated = false;
+    Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+    body.simulated = false;
+    body.gravityScale = 3;
     Build.Add(go, typeof(tk2dSpriteAnimator));
     EnemyStats stats = go.AddComponent<EnemyStats>();
     stats.noBreadSprite = Hidden("NoBread", go.transform, "NO BREAD");

@@ -14,7 +14,7 @@ public static class Managers
   {
     "Boss1Attack", "Boss1Hop", "Boss2Gust", "Boss2Roar", "Boss2Walk", "Boss3Raise", "Boss3Snort", "Boss3Speed",
     "Boss3Spell", "Boss4Spell", "BreadCombo", "BreadCooked", "BreadFloat", "Button", "CutsceneSFX1", "CutsceneSFX2",
-    "CutsceneSFX3", "CutsceneSFX4", "CutsceneSFX5", "CutsceneSFX6", "EnemyHitA2", "EnemyHitB1", "EnemyHitC3",
+    "CutsceneSFX3", "CutsceneSFX4", "CutsceneSFX5", "CutsceneSFX6", "CutsceneSFX7", "EnemyHitA2", "EnemyHitB1", "EnemyHitC3",
     "EnemyHitG1", "Error1", "EyeFlash", "Flame", "FrameSlide", "Growl", "HappyFace", "Hover", "KeyPress", "LadAttack",
     "Lightning", "MobWalk", "Perfect", "SelectTarget", "SkullBonk", "SkullDrop", "SkullHit", "StarGet", "SweatDrop",
     "UITick", "Unlock", "Coin", "BossDeath"
@@ -66,9 +66,26 @@ public static class Managers
     unlock.largeMoniesPrefab = "LargeMonies";
     unlock.smallMoniesPrefab = "SmallMonies";
     unlock.mainContainer = Build.Obj("Popup", unlock.transform);
-    Build.Button("Close", unlock.mainContainer.transform, unlock, "Hide").selectOnEnable = true;
+    Transform popup = unlock.mainContainer.transform;
+    // One container an unlock type, each holding what shows that type.
+    unlock.containerBaker = Build.Obj("Baker", popup);
+    unlock.labelBakerName = Build.Text("labelBakerName", unlock.containerBaker.transform);
+    unlock.animatorBaker = Build.Make<tk2dSpriteAnimator>("animatorBaker", unlock.containerBaker.transform);
+    unlock.containerPalette = Build.Obj("Palette", popup);
+    unlock.labelPaletteName = Build.Text("labelPaletteName", unlock.containerPalette.transform);
+    unlock.spriteColor = Build.Make<tk2dSprite>("spriteColor", unlock.containerPalette.transform).GetComponent<Renderer>();
+    unlock.containerAchievement = Build.Obj("Achievement", popup);
+    unlock.labelAchievementName = Build.Text("labelAchievementName", unlock.containerAchievement.transform);
+    unlock.spriteAchievement = Build.Make<tk2dSprite>("spriteAchievement", unlock.containerAchievement.transform);
+    unlock.containerBonusLevel = Build.Obj("BonusLevel", popup);
+    unlock.containerSkull = Build.Obj("Trinket", popup);
+    unlock.labelSkullName = Build.Text("labelSkullName", unlock.containerSkull.transform);
+    unlock.animatorSkull = Build.Make<tk2dSpriteAnimator>("animatorSkull", unlock.containerSkull.transform);
+    Build.Button("Close", popup, unlock, "Hide").selectOnEnable = true;
     UIMessage message = Build.Make<UIMessage>("Message", parent);
     message.window = Build.Obj("Window", message.transform);
+    message.labelHeader = Build.Text("labelHeader", message.window.transform);
+    message.labelMessage = Build.Text("labelMessage", message.window.transform);
     Build.Button("Close", message.window.transform, message, "Hide").selectOnEnable = true;
   }
 

@@ -345,7 +345,7 @@ public static class MapScenes
   /// A slot of type T on an object with its own navigator (set as the slot's nav where it has one),
   /// whose click calls method on the slot, when given.
   /// </summary>
-  static T Item<T>(string name, Transform parent, string method, int level) where T : MonoBehaviour
+  public static T Item<T>(string name, Transform parent, string method, int level) where T : MonoBehaviour
   {
     T item = Build.Make<T>(name, parent);
     UINavigator nav = (UINavigator)Build.Add(item.gameObject, typeof(UINavigator));

@@ -24,13 +24,15 @@ public static class Scenes
   }
 
   /// <summary>
-  /// The root of a scene, with the camera and window count that its scripts expect.
+  /// The root of a scene, with the camera and window count that its scripts expect, and the palette
+  /// applied to everything under it.
   /// </summary>
   public static GameObject Root(string name)
   {
     GameObject root = Build.Obj(name);
     root.AddComponent<Camera>();
     root.AddComponent<WindowManager>();
+    root.AddComponent<PaletteSwapper>();
     return root;
   }
 
@@ -63,6 +65,20 @@ public static class Scenes
     cutscene.buttonContinue = Build.Button("Continue", root.transform, cutscene, "Continue");
     cutscene.buttonContinue.selectOnEnable = true;
     Build.Row(cutscene.buttonSkip, cutscene.buttonContinue);
+    if (cutscene is CutsceneStory02 story)
+    {
+      // The mob that the lad knocks into the air: each enemy with its own body, still until it is hit.
+      story.mob2Parent = Build.Obj("Mob", root.transform).transform;
+      story.enemy1 = Build.Make<tk2dSprite>("Enemy1", story.mob2Parent);
+      story.enemy2 = Build.Make<tk2dSprite>("Enemy2", story.mob2Parent);
+      story.enemy3 = Build.Make<tk2dSprite>("Enemy3", story.mob2Parent);
+      story.mobRigidbodies = Array.ConvertAll(new[] { story.enemy1, story.enemy2, story.enemy3 }, enemy =>
+      {
+        Rigidbody2D body = enemy.gameObject.AddComponent<Rigidbody2D>();
+        body.simulated = false;
+        return body;
+      });
+    }
     if (name == "Cutscene01")
       cutscene.nextScene = "Title";
     else if (Array.IndexOf(new[] { "Cutscene03", "Cutscene06", "Cutscene09", "Cutscene12", "Cutscene15" }, name) >= 0)
@@ -78,6 +94,8 @@ public static class Scenes
     title.startButton = Build.Button("Start", t, title, "StartGame");
     title.startButton.selectOnEnable = true;
     title.earlyAccessButton = Build.Button("EarlyAccess", t, title, "UnlockEarlyAccessContent");
+    // The chosen baker stands by the menu; the Old Man is not shown.
+    Build.Make<tk2dSpriteAnimator>("Baker", t).gameObject.AddComponent<BakerCharacter>().title = true;
     Build.Column(title.startButton, Build.Button("Settings", t, title, "Settings"), Build.Button("Theater", t, title, "ShowTheater"),
       title.earlyAccessButton, Build.Button("Quit", t, title, "Quit"));
     UINavigator theaterButton = title.startButton.navDown.navDown, quit = title.earlyAccessButton.navDown;
@@ -112,14 +130,13 @@ public static class Scenes
     var buttons = new List<UINavigator>();
     for (int i = 0; i < 3; i++)
     {
-      TheaterButton button = Build.Make<TheaterButton>("Cutscene" + (i + 1), theater.list.transform);
-      UINavigator nav = Build.Button("Story", button.transform, button, "Clicked", 1);
-      UISelector pages = nav.gameObject.AddComponent<UISelector>();
+      TheaterButton button = MapScenes.Item<TheaterButton>("Cutscene" + (i + 1), theater.list.transform, "Clicked", 1);
+      UISelector pages = button.gameObject.AddComponent<UISelector>();
       pages.level = 1;
       pages.onLeft.Add(new EventDelegate(theater, "PreviousPage"));
       pages.onRight.Add(new EventDelegate(theater, "NextPage"));
-      button.label = nav.GetComponentsInChildren<tk2dTextMesh>(true)[0];
-      buttons.Add(nav);
+      button.label = Build.Text("Story", button.transform);
+      buttons.Add(button.GetComponent<UINavigator>());
     }
     buttons[0].selectOnEnable = true;
     buttons.Add(Build.Button("Back", theater.transform, title, "HideTheater", 1));

@@ -29,12 +29,11 @@ public class UITheater : MonoBehaviour
 
             if (id < cutscenes.Count)
             {
+                _items[i].gameObject.SetActive(true);
                 _items[i].Set(cutscenes[id]);
             }
             else
             {
-                // Surplus buttons are turned off but never turned back on here when the page
-                // changes.
                 _items[i].gameObject.SetActive(false);
             }
         }

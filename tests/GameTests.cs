@@ -105,21 +105,21 @@ public class GameTests
   }
 
   [Fact]
-  public void LevelLostWhenNoBreadIsBaked()
+  public void BossLevelLostWhenNoBreadIsBaked()
   {
-    using var p = Level("Z1M3");
+    using var p = Level("Z2M10");
     bool noBread = false;
-    while (!GameManager.isGameOver)
+    for (int i = 0; i < 400 && !GameManager.isGameOver; i++)
     {
       Run(p, 0.5f);
       noBread |= p.Screen.Contains("NoBread: NO BREAD");
     }
     p.Do("wait 5");
     Assert.True(noBread);
-    Assert.Contains("BreadSold: 0/4", p.Screen);
+    Assert.Contains("BreadSold: 0/8", p.Screen);
     Assert.DoesNotContain("Star1", p.Screen);
-    Assert.Equal(0, MapManager.Instance.Get("Z1M3").Rating);
-    Assert.True(SD.Load("Z1M3_wasPlayed", User, false));
+    Assert.Equal(0, MapManager.Instance.Get("Z2M10").Rating);
+    Assert.True(SD.Load("Z2M10_wasPlayed", User, false));
   }
 
   [Fact]

@@ -65,11 +65,16 @@ public class MapTests
   }
 
   [Fact]
-  public void StoryCutsceneLeftWithSkipIsNotShownOnTheNextVisit()
+  public void StoryCutscenePlayedWithContinueIsNotShownOnTheNextVisit()
   {
     using var p = ToMap(5, ("watched_Cutscene02", false));
     Assert.Equal("Cutscene02", p.Scene);
-    p.Do("Return", "wait 1");
+    for (int beat = 0; beat < 2; beat++)
+    {
+      p.Do("wait 15");
+      Assert.Contains("> Continue", p.Screen);
+      p.Do("Return", "wait 1");
+    }
     Assert.Equal("MapZone1", p.Scene);
     Assert.True(SD.Load("watched_Cutscene02", User, false));
     LoadManager.Instance.LoadScene("MapLoader");
@@ -83,6 +88,7 @@ public class MapTests
     for (int i = 0; i < 9 && p.Screen.Contains("> Close"); i++)
       p.Do("Return", "wait 3");
     Assert.DoesNotContain("> Close", p.Screen);
+    Assert.DoesNotContain("label", p.Screen);
   }
 
   [Theory]
@@ -158,6 +164,12 @@ public class MapTests
     p.Do("DownArrow", "Return", "DownArrow", "Return");
     Assert.Equal(2, SettingsManager.Instance.CurrentPalette);
     Assert.Equal(2, SD.LoadSetting("palette", 1));
+    var block = new MaterialPropertyBlock();
+    Assert.All(GameObject.Find("MapZone1").GetComponentsInChildren<Renderer>(true), r =>
+    {
+      r.GetPropertyBlock(block);
+      Assert.Equal(2, block.GetFloat("_Palette"));
+    });
     p.Do("RightArrow");
     Assert.Contains("Page: 2/5", p.Screen);
     p.Do("Escape");

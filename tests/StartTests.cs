@@ -58,7 +58,14 @@ public class StartTests
     p.Do("DownArrow", "DownArrow", "Return", "wait 1");
     Assert.Contains("Story: STORY 1", p.Screen);
     Assert.Contains("Story: ???", p.Screen);
-    p.Do("Return", "wait 1");
+    for (int i = 0; i < 5; i++)
+      p.Do("RightArrow");
+    Assert.Contains("labelPage: 6/6", p.Screen);
+    for (int i = 0; i < 5; i++)
+      p.Do("LeftArrow");
+    Assert.Contains("labelPage: 1/6", p.Screen);
+    Assert.Equal(3, p.Screen.Split("Story: ").Length - 1);
+    p.Do("DownArrow", "UpArrow", "Return", "wait 1");
     Assert.Equal("Cutscene01", p.Scene);
     p.Do("Return", "wait 1");
     Assert.Equal("Title", p.Scene);

@@ -1,4 +1,4 @@
-// Stands in for Unity's engine runtime: the inspector attributes the scripts carry.
+// Stands in for Unity's engine runtime: the inspector attributes the scripts carry, and RequireComponent.
 using System;
 
 namespace UnityEngine
@@ -16,6 +16,20 @@ namespace UnityEngine
     public HeaderAttribute(string header)
     {
       this.header = header;
+    }
+  }
+
+  /// <summary>
+  /// A component that AddComponent adds beside the one carrying this attribute.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = true)]
+  public sealed class RequireComponent : Attribute
+  {
+    public readonly Type type;
+
+    public RequireComponent(Type requiredComponent)
+    {
+      type = requiredComponent;
     }
   }
 }

@@ -35,8 +35,14 @@ namespace UnityEngine
 
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
+    /// <summary>
+    /// Adds first what the type requires (RequireComponent) and this object does not hold yet.
+    /// </summary>
     public Component AddComponent(Type componentType)
     {
+      foreach (RequireComponent need in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+        if (!components.Exists(need.type.IsInstanceOfType))
+          AddComponent(need.type);
       var c = (Component)Activator.CreateInstance(componentType, true);
       Attach(c);
       Engine.Refresh(c);

@@ -1,6 +1,7 @@
-// Stands in for 2D Toolkit's tk2dBaseSprite: a blank sprite that keeps the name it was set to.
+// Stands in for 2D Toolkit's tk2dBaseSprite: a blank sprite, drawn by a Renderer, that keeps the name it was set to.
 using UnityEngine;
 
+[RequireComponent(typeof(Renderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
   public Color color { get; set; } = Color.white;

@@ -1,6 +1,7 @@
-// Stands in for 2D Toolkit's tk2dTextMesh: keeps its text; only the first maxChars characters would show.
+// Stands in for 2D Toolkit's tk2dTextMesh, drawn by a Renderer: keeps its text; only the first maxChars characters would show.
 using UnityEngine;
 
+[RequireComponent(typeof(Renderer))]
 public class tk2dTextMesh : MonoBehaviour
 {
   public string text { get; set; } = "";
