@@ -52,7 +52,8 @@ public static class Host
   }
 
   /// <summary>
-  /// The active scene's name, the texts it shows and the selected navigator.
+  /// The active scene's name, the texts it shows, the sprites and clips its code chose (in brackets,
+  /// marked when drawn faded) and the selected navigator.
   /// </summary>
   public static string Screen()
   {
@@ -62,6 +63,12 @@ public static class Host
       foreach (tk2dTextMesh mesh in root.GetComponentsInChildren<tk2dTextMesh>())
         if (!string.IsNullOrEmpty(mesh.text))
           text.Append("  " + mesh.name + ": " + mesh.text + "\n");
+      foreach (tk2dBaseSprite sprite in root.GetComponentsInChildren<tk2dBaseSprite>())
+        if (sprite.SpriteName != null)
+          text.Append("  " + sprite.name + ": [" + sprite.SpriteName + "]" + (sprite.color.a < 1 ? " faded" : "") + "\n");
+      foreach (tk2dSpriteAnimator animator in root.GetComponentsInChildren<tk2dSpriteAnimator>())
+        if (animator.CurrentClip != null && animator.CurrentClip.name != animator.DefaultClip)
+          text.Append("  " + animator.name + ": [" + animator.CurrentClip.name + "]\n");
       foreach (UINavigator nav in root.GetComponentsInChildren<UINavigator>())
         if (nav.isSelected)
           text.Append("  > " + nav.name + "\n");

@@ -43,6 +43,9 @@ public static class MapScenes
       level.mapID = (zone - 1) * 12 + m - 1;
       level.transform.position = m <= 10 ? new Vector3(m * 32, 0) : new Vector3(m == 11 ? 160 : 320, 32);
       level.art = Build.Obj("Art", level.transform);
+      level.spriteStar1 = Build.Make<tk2dSprite>(level.name + "Star1", level.transform);
+      level.spriteStar2 = Build.Make<tk2dSprite>(level.name + "Star2", level.transform);
+      level.spriteStar3 = Build.Make<tk2dSprite>(level.name + "Star3", level.transform);
       levels.Add(level);
     }
     for (int m = 1; m < 10; m++)
@@ -62,7 +65,11 @@ public static class MapScenes
     wagon.moveLeft = Prompt(wagon, "Left");
     wagon.moveRight = Prompt(wagon, "Right");
     for (int i = 0; i < 4; i++)
-      Build.Make<WagonTrinket>("Trinket" + (i + 1), wagon.transform).index = i;
+    {
+      WagonTrinket trinket = Build.Make<WagonTrinket>("Trinket" + (i + 1), wagon.transform);
+      trinket.index = i;
+      trinket.sprite = Build.Make<tk2dSpriteAnimator>(trinket.name, trinket.transform);
+    }
 
     UIZoneMapInfo info = Build.Make<UIZoneMapInfo>("LevelInfo", t);
     info.window = Build.Obj("Window", info.transform);
@@ -175,7 +182,11 @@ public static class MapScenes
   {
     GameObject go = Build.Obj("AchievementsWindow", t);
     Transform grid = Build.Obj("Grid", go.transform).transform;
-    Grid<UIAchievementItem>("Achievement", grid, 9, null);
+    foreach (UIAchievementItem item in Grid<UIAchievementItem>("Achievement", grid, 9, null))
+    {
+      item.icon = Build.Make<tk2dSprite>(item.name, item.transform);
+      item.newText = Build.Text("New" + item.name, item.transform, "NEW").gameObject;
+    }
     UIAchievements window = go.AddComponent<UIAchievements>();
     window.grid = grid;
     Pages(window, grid, 3);
@@ -208,7 +219,9 @@ public static class MapScenes
     window.labelPage = Build.Text("Page", window.transform);
     window.keyCombo = Build.Make<KeyComboDisplay>("Combo", window.transform);
     window.keyCombo.eventsEnabled = false;
-    window.keyCombo.keyPrefab = Build.Prefab(Build.Make<KeySprite>("Key", window.transform).gameObject);
+    KeySprite key = Build.Make<KeySprite>("Key", window.transform);
+    key.arrows = new[] { Build.Make<tk2dSprite>("Key", key.transform) };
+    window.keyCombo.keyPrefab = Build.Prefab(key.gameObject);
     return window;
   }
 
@@ -237,6 +250,7 @@ public static class MapScenes
     {
       WagonTrinketDisplay slot = Item<WagonTrinketDisplay>("Slot" + (i + 1), window.transform, null, 0);
       slot.index = i;
+      slot.sprite = Build.Make<tk2dSpriteAnimator>(slot.name, slot.transform);
       window.trinkets.Add(slot);
       navs.Add(slot.GetComponent<UINavigator>());
     }
@@ -311,6 +325,7 @@ public static class MapScenes
     {
       UIShopItem slot = Item<UIShopItem>(i < 4 ? "Item" + i : "TeaBags", t, null, 0);
       slot.labelPrice = Build.Text(slot.name, slot.transform);
+      slot.spriteItem = Build.Make<tk2dSpriteAnimator>(slot.name, slot.transform);
       slot.nav.waitForWindows = true;
       navs.Add(slot.nav);
       if (i < 4)

@@ -132,7 +132,7 @@ public class GameTests
     Assert.Contains("BakeKey: [" + first.Replace("Arrow", "") + "]", p.Screen);
     string second = Pending(p, "BakeKey");
     p.Do(new[] { "UpArrow", "DownArrow", "LeftArrow" }.First(k => k != second));
-    Assert.DoesNotContain("]", p.Screen);
+    Assert.DoesNotContain("BakeKey: [", p.Screen);
     Assert.Equal(first, Pending(p, "BakeKey"));
   }
 

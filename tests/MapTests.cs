@@ -17,11 +17,13 @@ public class MapTests
     Assert.Equal("MapZone1", p.Scene);
     Assert.Contains("Level: MEADOW 5", p.Screen);
     Assert.Contains("Sold: 5/5", p.Screen);
+    Assert.Contains("Z1M5Star3: [map-starFilled]", p.Screen);
     p.Do("UpArrow", "wait 1");
     Assert.Contains("Level: EGG HUNT", p.Screen);
     p.Do("DownArrow", "wait 1", "RightArrow", "wait 1");
     Assert.Contains("Level: MEADOW 6", p.Screen);
     Assert.Contains("Sold: 0/5", p.Screen);
+    Assert.Contains("Z1M6Star1: [map-star]", p.Screen);
     Assert.DoesNotContain("MoveRight", p.Screen);
     p.Do("RightArrow", "wait 1");
     Assert.Contains("Level: MEADOW 6", p.Screen);
@@ -109,6 +111,9 @@ public class MapTests
     p.Do("UpArrow", "RightArrow", "Return");
     Assert.Contains("Description: BEAT THE BOSS OF ZONE 1.", p.Screen);
     Assert.Contains("RewardMonies: 500", p.Screen);
+    Assert.Contains("Achievement1: [ach0]\n", p.Screen);
+    Assert.Contains("NewAchievement1: NEW", p.Screen);
+    Assert.Contains("Achievement2: [ach1] faded", p.Screen);
     Assert.True(SD.Load("uiSeenAchievement0", User, false));
     p.Do("RightArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "DownArrow");
     Assert.Contains("Page: 3/8", p.Screen);
@@ -128,6 +133,7 @@ public class MapTests
     p.Do("UpArrow", "RightArrow", "RightArrow", "Return");
     Assert.Contains("CustomerName: PEASANT", p.Screen);
     Assert.Contains("CustomerDescription: JUST WANTS BREAD.", p.Screen);
+    Assert.Contains("Key: [keyUp]\n  Key: [keyDown]", p.Screen);
     p.Do("RightArrow");
     Assert.Contains("CustomerName: ???", p.Screen);
     Assert.DoesNotContain("CustomerDescription", p.Screen);
@@ -182,7 +188,8 @@ public class MapTests
     using var p = ToMap(1, ("trinketIndex", new List<int> { 0, 1, 2, 3 }));
     p.Do("UpArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "Return", "RightArrow");
     Assert.Equal(0, SD.Load("wagonTrinket0", User, -1));
-    Assert.True(GameObject.Find("Wagon").GetComponentsInChildren<WagonTrinket>()[0].sprite.gameObject.activeSelf);
+    Assert.Contains("Trinket1: [TrinketFlag]", p.Screen);
+    Assert.Contains("Slot1: [TrinketFlag]", p.Screen);
     p.Do("DownArrow", "RightArrow", "RightArrow", "DownArrow", "RightArrow", "RightArrow", "RightArrow",
       "DownArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "Escape");
     Assert.Equal(3, SD.Load("wagonTrinket3", User, -1));

@@ -16,6 +16,7 @@ public class ShopTests
     p.Do("UpArrow", "Return", "wait 1");
     Assert.Equal("Shop", p.Scene);
     Assert.Contains("Item1: 100", p.Screen);
+    Assert.Contains("Item1: [TrinketFlag]", p.Screen);
     p.Do("Return", "RightArrow", "RightArrow", "RightArrow", "Return");
     Assert.Equal(new List<int> { 0 }, SD.LoadList("trinketIndex", User, new List<int>()));
     Assert.Contains("Amount: 5", p.Screen);
