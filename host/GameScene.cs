@@ -127,6 +127,7 @@ public static class GameScene
     card.containerWindow = Build.Obj("Card", card.transform, false);
     card.labelName = Build.Text("Customer", card.containerWindow.transform);
     card.labelDescription = Build.Text("About", card.containerWindow.transform);
+    card.sprite = Build.Make<tk2dSprite>("Portrait", card.containerWindow.transform);
     card.combo = Build.Make<KeyComboDisplay>("CardKeys", card.containerWindow.transform);
     card.combo.eventsEnabled = false;
     card.combo.keyPrefab = Key("CardKey");
