@@ -19,7 +19,8 @@ public class GameManager : MonoBehaviour
 
   public int maxBreads = 20;
   /// <summary>
-  /// PoolShark pool of the coin a knocked-out customer drops; it flies to moniesEnd.
+  /// PoolShark pool of the coin a knocked-out customer drops, and a buyer pays with; it flies to
+  /// moniesEnd.
   /// </summary>
   public string moniesPrefab;
   public Transform moniesEnd;
@@ -108,6 +109,9 @@ public class GameManager : MonoBehaviour
     }
   }
 
+  /// <summary>
+  /// A customer who gets bread pays its payout (a thief's is 0).
+  /// </summary>
   private void OnPurchase(int enemyID, EnemyStats stats)
   {
     if (_breads > 0)
@@ -115,6 +119,7 @@ public class GameManager : MonoBehaviour
       _breads--;
       BreadSold++;
       stats.SetBread(true);
+      DropCoin(stats.PayoutMonies, stats.transform.position);
       onBreadUpdated?.Invoke(_breads);
     }
     else
@@ -133,6 +138,14 @@ public class GameManager : MonoBehaviour
 
     if (holdingBread) _breadTaken++;
 
+    DropCoin(monies, position);
+  }
+
+  /// <summary>
+  /// A coin worth monies flies from position to the counter, which counts it when it lands.
+  /// </summary>
+  private void DropCoin(int monies, Vector3 position)
+  {
     if (monies > 0)
     {
       MoniesObject coin = PoolShark.Spawn(moniesPrefab, position, null, false).GetComponent<MoniesObject>();

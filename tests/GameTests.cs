@@ -87,14 +87,15 @@ public class GameTests
     Serve(p);
     p.Do("wait 6");
     string results = p.Screen;
-    foreach (string line in new[] { "BreadSold: 5/5", "BreadTaken: 5/5", "Monies: 25", "Coins: 25", "Star3: *", "Medal: PERFECT", "> Continue" })
+    // Each of the five pays 10 for its bread and drops 5 when knocked out.
+    foreach (string line in new[] { "BreadSold: 5/5", "BreadTaken: 5/5", "Monies: 75", "Coins: 75", "Star3: *", "Medal: PERFECT", "> Continue" })
       Assert.Contains(line, results);
     Map map = MapManager.Instance.Get("Z1M5");
     Assert.Equal(3, map.Rating);
     Assert.True(map.isPerfect);
     Assert.Equal(5, SD.Load("lifetimeBreadSold", User, 0));
     Assert.Equal(5, SD.Load("lifetimeEnemyKOs", User, 0));
-    Assert.Equal(25, SD.Load("lifetimeMonies", User, 0));
+    Assert.Equal(75, SD.Load("lifetimeMonies", User, 0));
     Assert.Contains(15, SD.LoadList("achievementIndex", User, new List<int>()));
     Assert.Contains("[Steam] Achievement set", p.Log);
     Assert.Contains(2, SD.LoadList("paletteIndex", User, new List<int>()));

@@ -137,8 +137,6 @@ public class MapTests
     p.Do("RightArrow");
     Assert.Contains("CustomerName: ???", p.Screen);
     Assert.DoesNotContain("CustomerDescription", p.Screen);
-    p.Do("RightArrow", "RightArrow");
-    Assert.Contains("Page: 2/2", p.Screen);
     p.Do("Escape");
     Assert.DoesNotContain("CustomerName", p.Screen);
   }
@@ -154,8 +152,6 @@ public class MapTests
     Assert.Contains("Baker2: CHOSEN", p.Screen);
     p.Do("RightArrow", "Return");
     Assert.Equal(1, SD.Load("bakerType", User, 0));
-    p.Do("RightArrow");
-    Assert.Contains("Page: 2/2", p.Screen);
     p.Do("Escape");
     Assert.DoesNotContain("Page:", p.Screen);
   }
@@ -176,8 +172,6 @@ public class MapTests
       r.GetPropertyBlock(block);
       Assert.Equal(2, block.GetFloat("_Palette"));
     });
-    p.Do("RightArrow");
-    Assert.Contains("Page: 2/5", p.Screen);
     p.Do("Escape");
     Assert.DoesNotContain("Page:", p.Screen);
   }

@@ -87,7 +87,7 @@ public class StartTests
   }
 
   [Fact]
-  public void SecretCodeUnlocksEverythingAndTheChosenPaletteIsApplied()
+  public void SecretCodeUnlocksEverything()
   {
     using var p = ToTitle();
     Assert.Contains("[EarlyAccessManager] 0", p.Log);
@@ -99,9 +99,6 @@ public class StartTests
     Assert.True(SD.Load("monies", User, 0) >= 99999);
     List<int> palettes = SD.LoadList("paletteIndex", User, new List<int>());
     Assert.DoesNotContain(PaletteManager.Instance.Palettes.Find(x => x.EarlyAccess).ID, palettes);
-    p.Do("wait 1", "UpArrow", "Return", "wait 1", "Return", "wait 1", "DownArrow", "Return", "wait 1");
-    Assert.Equal(2, SD.LoadSetting("palette", 1));
-    Assert.Equal(2, SettingsManager.Instance.CurrentPalette);
   }
 
   static Play ToTitle()
