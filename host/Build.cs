@@ -98,12 +98,13 @@ public static class Build
   }
 
   /// <summary>
-  /// Makes go, with its placeholders, an asset to Instantiate; one that draws anything takes the
-  /// palette when it is spawned.
+  /// Makes go, with its placeholders unless fill is false, an asset to Instantiate; one that draws
+  /// anything takes the palette when it is spawned.
   /// </summary>
-  public static GameObject Prefab(GameObject go)
+  public static GameObject Prefab(GameObject go, bool fill = true)
   {
-    Fill(go);
+    if (fill)
+      Fill(go);
     if (go.GetComponentsInChildren<Renderer>(true).Length > 0)
       go.AddComponent<PaletteSwapper>();
     Engine.MakePrefab(go);

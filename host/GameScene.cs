@@ -45,9 +45,8 @@ public static class GameScene
     enemies.clock = Build.Make<tk2dSprite>("Clock", t);
     EnemyDrone drone = Build.Make<EnemyDrone>("Drone");
     Build.Text("Drone", drone.transform, "DRONE");
-    drone.gameObject.AddComponent<PaletteSwapper>();
     // Not filled: the bot it buys for is given when it is launched.
-    Engine.MakePrefab(drone.gameObject);
+    Build.Prefab(drone.gameObject, false);
     enemies.enemyPrefabs = new List<GameObject>();
     for (EnemyType type = EnemyType.Peasant; type < EnemyType.BreadEaterPlant; type++)
       enemies.enemyPrefabs.Add(Enemy(type, drone.gameObject));
