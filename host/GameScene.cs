@@ -82,12 +82,15 @@ public static class GameScene
     SkullSpawner spawner = Build.Make<SkullSpawner>("SkullSpawner", t);
     spawner.transform.localPosition = new Vector3(-2, -2);
     spawner.homePoint = Point("SkullHome", t, -2, -3);
-    GameObject skull = Build.Obj("Skull");
-    skull.AddComponent<Rigidbody2D>();
-    // A skull that hits its target falls away, so each combo throws a new one.
-    skull.AddComponent<SkullLogic_Default>().comboAllowed = false;
-    skull.AddComponent<SkullAnimation>().animator = (tk2dSpriteAnimator)Build.Add(skull, typeof(tk2dSpriteAnimator));
-    spawner.skullPrefabDefault = Build.Prefab(skull);
+    // The default skull, then the special ones that Space readies, one for each skull trinket.
+    foreach (string kind in new[] { "Default", "Crazed", "Flower", "Necro", "Gemmed", "Demon" })
+    {
+      GameObject skull = Build.Obj("Skull" + kind);
+      skull.AddComponent<Rigidbody2D>();
+      skull.AddComponent<SkullLogic_Default>();
+      skull.AddComponent<SkullAnimation>().animator = (tk2dSpriteAnimator)Build.Add(skull, typeof(tk2dSpriteAnimator));
+      typeof(SkullSpawner).GetField("skullPrefab" + kind).SetValue(spawner, Build.Prefab(skull));
+    }
     Build.Add(Build.Obj("SkullCage", t), typeof(tk2dSpriteAnimator)).gameObject.AddComponent<SkullCageObject>();
 
     // The stage: the baker jumps from the oven to the skulls when the baking is done.

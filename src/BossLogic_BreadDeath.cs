@@ -94,10 +94,9 @@ public class BossLogic_BreadDeath : BossCommon {
 		float vPos = Mathf.PingPong(_hTime, verticalSpeed);
 
 		Vector3 newPos = _restPosition;
-		// Lerp returns an absolute coordinate that is added onto _restPosition, so the offset is
-		// applied twice.
-		newPos.x += Mathf.Lerp(_restPosition.x - horizontalLength, _restPosition.x + horizontalLength, movementCurve.Evaluate(hPos / horizontalSpeed));
-		newPos.y += Mathf.Lerp(_restPosition.y - verticalLength, _restPosition.y + verticalLength, movementCurve.Evaluate(vPos / verticalSpeed));
+		// Lerp gives the offset from _restPosition, within each axis's length either way.
+		newPos.x += Mathf.Lerp(-horizontalLength, horizontalLength, movementCurve.Evaluate(hPos / horizontalSpeed));
+		newPos.y += Mathf.Lerp(-verticalLength, verticalLength, movementCurve.Evaluate(vPos / verticalSpeed));
 	
 		_t.position = newPos;
 	}

@@ -24,9 +24,8 @@ public class ContentOrganizer : MonoBehaviour
         ++count;
     }
 
-    // Each row starts from the offset for the total active count, not the row's own size, so a
-    // short last row stays left-aligned to the full width.
-    float xPos = centered ? Center(count) : 0;
+    // Each row starts from the offset for its own size, so a short last row is centred as well.
+    float xPos = centered ? Center(itemsPerRow > 0 ? Mathf.Min(count, itemsPerRow) : count) : 0;
     float yPos = 0;
 
     int rowCount = 0;
@@ -42,7 +41,7 @@ public class ContentOrganizer : MonoBehaviour
       {
         if (itemsPerRow > 0 && rowCount >= itemsPerRow)
         {
-          xPos = centered ? Center(count) : 0;
+          xPos = centered ? Center(Mathf.Min(count - c, itemsPerRow)) : 0;
           yPos -= ySpacing;
           rowCount = 0;
         }

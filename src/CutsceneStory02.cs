@@ -197,9 +197,7 @@ public class CutsceneStory02 : CutsceneCommon
         while (slideTime < mob2Speed)
         {
             slideTime += Time.deltaTime;
-            // The mob2 motion is shaped with mob1Curve; mob2Curve is not read anywhere in this
-            // file.
-            mob2Parent.localPosition = Vector3.Lerp(mob2Start, mob2Target, mob1Curve.Evaluate(slideTime / mob2Speed));
+            mob2Parent.localPosition = Vector3.Lerp(mob2Start, mob2Target, mob2Curve.Evaluate(slideTime / mob2Speed));
             yield return new WaitForEndOfFrame();
         }
 

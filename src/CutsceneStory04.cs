@@ -139,7 +139,7 @@ public class CutsceneStory04 : CutsceneCommon
 		yield return new WaitForSeconds(nextSlideDelay);
 
 		float skullTime = 0;
-		Vector3 skullStart = skull.localPosition;
+		Vector3 skullStart = skull.position;
 		skull.gameObject.SetActive(true);
 		demon.Play();
 		AudioManager.PlaySFX("SkullDrop");
@@ -147,10 +147,8 @@ public class CutsceneStory04 : CutsceneCommon
 		while (skullTime < skullSpeed)
 		{
 			skullTime += Time.deltaTime;
-			// The skull moves linearly, with no slideCurve, and mixes its local start with
-			// skullEnd's world position, so both must be in the same space for it to land where
-			// expected.
-			skull.localPosition = Vector3.Lerp(skullStart, skullEnd.position, skullTime / skullSpeed);
+			// The skull moves linearly, with no slideCurve, in world space to skullEnd.
+			skull.position = Vector3.Lerp(skullStart, skullEnd.position, skullTime / skullSpeed);
 			yield return new WaitForEndOfFrame();
 		}
 		skull.gameObject.SetActive(false);

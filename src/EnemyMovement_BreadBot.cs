@@ -113,7 +113,7 @@ public class EnemyMovement_BreadBot : EnemyMovement
                     {
                         _droneTime += Time.deltaTime;
                     }
-                } else if(isResting && !_drone) //Is resting but no drone, resting timer
+                } else if(isResting && !_drone && !Animation.isBusy) //Is resting but no drone nor drone spawning, resting timer
                 {
                     _restTime += Time.deltaTime;
                     // Set again every frame while the timer runs.

@@ -91,6 +91,7 @@ public class FirstBossHint : MonoBehaviour
   {
     if (!isPaused && window.activeSelf)
     {
+      WindowManager.Instance.RemoveWindow();
       window.SetActive(false);
       SD.Save<bool>("firstBossHint", true, SteamManager.Username);
     }

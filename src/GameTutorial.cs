@@ -117,6 +117,8 @@ public class GameTutorial : MonoBehaviour
   {
     if (_ready)
     {
+      _ready = false;
+
       while (LoadManager.Instance && LoadManager.Instance.isLoading)
         yield return new WaitForEndOfFrame();
 
@@ -126,7 +128,6 @@ public class GameTutorial : MonoBehaviour
       t4.SetActive(false);
 
       ++_phase;
-      _ready = false;
 
       if (TimeManager.isPaused)
         TimeManager.Instance.TogglePausedNoMenu();

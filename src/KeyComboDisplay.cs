@@ -50,8 +50,8 @@ public class KeyComboDisplay : MonoBehaviour
 
     void OnTargetAcquired(EnemyType type)
     {
-        // _first forces the first target to build the row even when its type equals the default
-        // value of _type.
+        // _first forces the first target, and the first after a lost one, to build the row even
+        // when its type equals _type.
         if (_type != type || _first)
         {
             _type = type;
@@ -74,6 +74,7 @@ public class KeyComboDisplay : MonoBehaviour
     void OnTargetLost()
     {
         Clear();
+        _first = true;
     }
 
     /// <summary>

@@ -522,7 +522,8 @@ public class MapWagon : MonoBehaviour
   private bool GetPathToMap(int wantedID, MapLevelButton currentMap, List<int> checkedNodes)
   {
     //If we've found the right jank button, return true so that the ID check passes and the path tracing continues.
-    if (currentMap && !checkedNodes.Contains(currentMap.mapID))
+    // Only playable maps are searched, as MoveTo refuses the others.
+    if (currentMap && currentMap.isPlayable && !checkedNodes.Contains(currentMap.mapID))
     {
       // Each map ID is marked before its neighbours are searched, which stops the depth-first
       // search from looping on cycles in the map graph.

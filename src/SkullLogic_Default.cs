@@ -77,10 +77,8 @@ public class SkullLogic_Default : SkullLogic
                     if (_time >= timeToTravel)
                     {
                         _time = 0;
-                        // Clearing home sends the skull to the despawn branch; _oldTarget is the
-                        // starting point for any later return.
-                        home = null;
-                        _r.velocity = new Vector2(-3, 5);
+                        // The skull arcs back home from _oldTarget, then chains a combo or drops.
+                        _returning = true;
                         _oldTarget = endPoint;
                         _torque = Random.Range(-torque, torque);
                         target.TakeDamage(damage, _multiplier);

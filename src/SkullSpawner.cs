@@ -123,6 +123,17 @@ public class SkullSpawner : MonoBehaviour
                 OnCombo(true, enemyType);
                 return;
             }
+
+            // The special skull is the one of the skull trinket on the wagon; without one it is
+            // the default.
+            switch (_trinket)
+            {
+                case TrinketType.CrazedSkull: prefab = skullPrefabCrazed; break;
+                case TrinketType.FlowerSkull: prefab = skullPrefabFlower; break;
+                case TrinketType.FlameSkull: prefab = skullPrefabNecro; break;
+                case TrinketType.GemmedSkull: prefab = skullPrefabGemmed; break;
+                case TrinketType.HornedSkull: prefab = skullPrefabDemon; break;
+            }
         }
 
         GameObject clone = Instantiate(prefab, _t.position, Quaternion.identity);

@@ -95,6 +95,7 @@ public class SkullTutorial : MonoBehaviour
   {
     if (!isPaused && window.activeSelf)
     {
+      WindowManager.Instance.RemoveWindow();
       window.SetActive(false);
       SD.Save<bool>("skullHint", true, SteamManager.Username);
     }

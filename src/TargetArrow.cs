@@ -24,12 +24,12 @@ public class TargetArrow : MonoBehaviour
     }
 
     /// <summary>
-    /// When an enemy of the marked type dies, the marker moves on to the next one of that type or
-    /// hides.
+    /// When an enemy of the marked type dies while the marker shows, the marker moves on to the
+    /// next one of that type or hides.
     /// </summary>
     void TargetDied(EnemyType type, bool holdingBread, int monies, Vector3 position, bool breadWasStolen)
     {
-        if (_currentType == type)
+        if (sprite.activeSelf && _currentType == type)
         {
             TargetAcquired(type);
         }

@@ -46,13 +46,12 @@ public class TargetingTutorial : MonoBehaviour
   #region Public methods
 
   /// <summary>
-  /// Only acts while paused so the window count and pause are not undone twice.
+  /// Only acts while paused so the pause is not undone twice; the unpause closes the window.
   /// </summary>
   public void Done()
   {
     if (TimeManager.isPaused)
     {
-      WindowManager.Instance.RemoveWindow();
       TimeManager.Instance.TogglePausedNoMenu();
       SD.Save<bool>("tutorial2", true, SteamManager.Username);
     }
@@ -67,6 +66,7 @@ public class TargetingTutorial : MonoBehaviour
     // The panel hides on unpause, whether from Done or another source.
     if (tut.activeSelf && !paused)
     {
+      WindowManager.Instance.RemoveWindow();
       tut.SetActive(false);
       SD.Save<bool>("tutorial2", true, SteamManager.Username);
     }

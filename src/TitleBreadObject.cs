@@ -29,8 +29,7 @@ public class TitleBreadObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs only once, because _done is never cleared; after one return, later Cooked calls leave
-    /// the bread under physics.
+    /// Each throw by Cooked is followed by one return; _done stops the easing until the next throw.
     /// </summary>
     void Update()
     {
@@ -67,6 +66,12 @@ public class TitleBreadObject : MonoBehaviour
     public void Cooked()
     {
         _t.position = spawnPoint.position;
+        // Back under physics, with the return timed from this throw.
+        _r.simulated = true;
+        _returning = false;
+        _done = false;
+        _delay = 0;
+        _time = 0;
         // The vertical impulse is always the full spawnForce.y; only the sideways part is random.
         _r.AddForce(new Vector2(Random.Range(-spawnForce.x, spawnForce.x), spawnForce.y), ForceMode2D.Impulse);
         _r.AddTorque(Random.Range(-torque, torque), ForceMode2D.Impulse);

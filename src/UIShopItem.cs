@@ -85,6 +85,7 @@ public class UIShopItem : MonoBehaviour
         // bag in the maps.
         if ( teabag && UserManager.Teabags() >= MapManager.Instance.TotalTeabags() )
         {
+            teabag = false;
             spriteItem.gameObject.SetActive( false );
             soldOut.SetActive( true );
             labelPrice.text = "-";

@@ -73,9 +73,8 @@ public class UITotalMonies : MonoBehaviour
     void OnBuyItem(int ID, int cost)
     {
 		// If a previous animation is still running, it jumps to its target first so purchases add
-		// up instead of restarting from a partly animated value; a target of zero or below is not
-		// treated this way.
-		if (_to > 0)
+		// up instead of restarting from a partly animated value.
+		if (_time < adjustmentSpeed)
 		{
 			_current = _to;
 		}

@@ -12,8 +12,9 @@ public class UIWindow : MonoBehaviour
     protected virtual void Start()
     {
         _keys = UIKeys.Create();
+        // Hidden without Hide, as no Show counted it with the WindowManager.
         if ( !_toggled )
-            Hide();
+            gameObject.SetActive(false);
     }
 
     protected virtual void Update()

@@ -71,6 +71,18 @@ public class GameTests
     }
   }
 
+  /// <summary>
+  /// Targets the type with D and types its combo once.
+  /// </summary>
+  static void Throw(Play p, EnemyType type)
+  {
+    while (!p.Screen.Contains("Target: " + type + "\n"))
+      p.Do("D");
+    int keys = p.Screen.Split('\n').Count(l => l.Trim().StartsWith("ComboKey: "));
+    for (int i = 0; i < keys; i++)
+      p.Do(Pending(p, "ComboKey"));
+  }
+
   static void Lose(Play p)
   {
     while (!GameManager.isGameOver)
@@ -103,6 +115,47 @@ public class GameTests
       p.Do("Return", "wait 2");
     Assert.Contains("Sold: 5/5", p.Screen);
     Assert.Contains("First Steps", p.Screen);
+  }
+
+  [Fact]
+  public void ReturningSkullChainsTheComboTypedWhileItFlies()
+  {
+    using var p = Level("Z1M5");
+    Bake(p);
+    while (EnemyManager.Instance.SpawnList.Count < 2)
+      Run(p, 0.1f);
+    List<IKillable> customers = EnemyManager.Instance.SpawnList.Take(2).Select(g => g.GetComponent<IKillable>()).ToList();
+    var skulls = new HashSet<SkullLogic>();
+    foreach (IKillable customer in customers)
+    {
+      Throw(p, customer.Type);
+      skulls.UnionWith(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Select(g => g.GetComponent<SkullLogic>()).Where(l => l));
+    }
+    Run(p, 3);
+    Assert.All(customers, c => Assert.False(c.isAlive));
+    Assert.Single(skulls);
+  }
+
+  [Fact]
+  public void TargetArrowMarksOnlyTheTargetedType()
+  {
+    using var p = Level("Z1M4");
+    TargetArrow arrow = GameObject.Find("Game").transform.GetComponentInChildren<TargetArrow>();
+    Bake(p);
+    List<IKillable> Alive(EnemyType type) => EnemyManager.Instance.SpawnList.Select(g => g.GetComponent<IKillable>()).Where(k => k.isAlive && k.Type == type).ToList();
+    while (Alive(EnemyType.Imp).Count == 0)
+      Run(p, 0.1f);
+    Throw(p, EnemyType.Imp);
+    while (Alive(EnemyType.Peasant).Count < 2)
+      Run(p, 0.1f);
+    IKillable first = Alive(EnemyType.Peasant)[0];
+    Throw(p, EnemyType.Peasant);
+    // The imps' frame, with no imp in: the marker hides, and the peasant's fall doesn't bring it back.
+    p.Do("D");
+    while (first.isAlive)
+      Run(p, 0.1f);
+    Assert.Contains("Target: Imp\n", p.Screen);
+    Assert.False(arrow.sprite.activeSelf);
   }
 
   [Fact]
@@ -169,6 +222,13 @@ public class GameTests
       Assert.Contains(EnemyType.MagickedBones, types);
     if (mapID == "Z4M10")
       Assert.Equal(0.7f, GameManager.Instance.SkullSpeedModifier);
+    if (mapID == "Z5M10")
+    {
+      // Bread Death floats a unit around its rest point, a unit left of where it came in (x 5).
+      Transform death = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+        .SelectMany(g => g.GetComponentsInChildren<BossLogic_BreadDeath>()).First().transform;
+      Assert.InRange(death.position.x, 3f, 5f);
+    }
   }
 
   [Fact]
@@ -233,11 +293,13 @@ public class GameTests
     });
     GameObject root = GameObject.Find("Game");
     Bake(p);
-    p.Do("wait 2");
+    p.Do("wait 2", "Space");
     Assert.Equal("CatIdle", root.transform.GetComponentInChildren<PlayerAnimation>().character.CurrentClip.name);
     SkullAnimation skull = null;
     Serve(p, () => skull = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
       .SelectMany(g => g.GetComponentsInChildren<SkullAnimation>()).FirstOrDefault());
     Assert.Equal("FlameSkull", skull.animator.CurrentClip.name);
+    // Space readied the special skull of the flame skull trinket.
+    Assert.Equal("SkullNecro(Clone)", skull.name);
   }
 }

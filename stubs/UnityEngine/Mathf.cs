@@ -34,6 +34,8 @@ namespace UnityEngine
 
     public static float Sin(float f) { return (float)Math.Sin(f); }
 
+    public static int Min(int a, int b) { return Math.Min(a, b); }
+
     public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
     public static int FloorToInt(float f) { return (int)Math.Floor(f); }
