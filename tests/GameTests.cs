@@ -72,6 +72,14 @@ public class GameTests
   }
 
   /// <summary>
+  /// The components of type T in the active scene.
+  /// </summary>
+  static IEnumerable<T> InScene<T>() where T : Component
+  {
+    return UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(g => g.GetComponentsInChildren<T>());
+  }
+
+  /// <summary>
   /// Targets the type with D and types its combo once.
   /// </summary>
   static void Throw(Play p, EnemyType type)
@@ -129,7 +137,7 @@ public class GameTests
     foreach (IKillable customer in customers)
     {
       Throw(p, customer.Type);
-      skulls.UnionWith(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Select(g => g.GetComponent<SkullLogic>()).Where(l => l));
+      skulls.UnionWith(InScene<SkullLogic>());
     }
     Run(p, 3);
     Assert.All(customers, c => Assert.False(c.isAlive));
@@ -225,8 +233,7 @@ public class GameTests
     if (mapID == "Z5M10")
     {
       // Bread Death floats a unit around its rest point, a unit left of where it came in (x 5).
-      Transform death = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
-        .SelectMany(g => g.GetComponentsInChildren<BossLogic_BreadDeath>()).First().transform;
+      Transform death = InScene<BossLogic_BreadDeath>().First().transform;
       Assert.InRange(death.position.x, 3f, 5f);
     }
   }
@@ -296,8 +303,7 @@ public class GameTests
     p.Do("wait 2", "Space");
     Assert.Equal("CatIdle", root.transform.GetComponentInChildren<PlayerAnimation>().character.CurrentClip.name);
     SkullAnimation skull = null;
-    Serve(p, () => skull = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
-      .SelectMany(g => g.GetComponentsInChildren<SkullAnimation>()).FirstOrDefault());
+    Serve(p, () => skull = InScene<SkullAnimation>().FirstOrDefault());
     Assert.Equal("FlameSkull", skull.animator.CurrentClip.name);
     // Space readied the special skull of the flame skull trinket.
     Assert.Equal("SkullNecro(Clone)", skull.name);
