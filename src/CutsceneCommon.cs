@@ -23,7 +23,7 @@ public class CutsceneCommon : MonoBehaviour
   protected int _scene;
   protected bool _sceneLoaded;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

@@ -8,7 +8,7 @@ public class EnemyHealth : MonoBehaviour
 
   private IKillable _stats;
 
-  #region Authored methods
+  #region Unity methods
 
   private void Start()
   {

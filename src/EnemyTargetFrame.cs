@@ -10,7 +10,7 @@ public class EnemyTargetFrame : MonoBehaviour
   public bool isActive
   { get; private set; }
 
-  #region Authored methods
+  #region Unity methods
 
   private void Start()
   {

@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour
   /// </summary>
   public float BakingPercent => (float)_baked / maxBreads;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

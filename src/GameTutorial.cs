@@ -24,7 +24,7 @@ public class GameTutorial : MonoBehaviour
     get { return _phase < _totalPhases; }
   }
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

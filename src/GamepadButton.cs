@@ -19,7 +19,7 @@ public class GamepadButton : MonoBehaviour
   private PlayerKeys _playerKeys;
   private UIKeys _uiKeys;
 
-  #region Authored methods
+  #region Unity methods
 
   /// <summary>
   /// Subscribes before applying the current type so later swaps are caught, then syncs at once if

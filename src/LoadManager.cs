@@ -19,7 +19,7 @@ public class LoadManager : MonoBehaviour
   /// </summary>
   public string CurrentScene => SceneManager.GetActiveScene().name;
 
-  #region Authored methods
+  #region Unity methods
 
   private void Awake()
   {

@@ -9,7 +9,7 @@ public class MapMenuNavigation : MonoBehaviour
   private UIKeys _keys;
   private UINavigator _nav;
 
-  #region Authored methods
+  #region Unity methods
 
   private void Start()
   {

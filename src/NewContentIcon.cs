@@ -5,7 +5,7 @@ public class NewContentIcon : MonoBehaviour
 {
   public string contentID = string.Empty;
 
-  #region Authored methods
+  #region Unity methods
 
   /// <summary>
   /// Waits one frame before reading the flag so other setup can run first.

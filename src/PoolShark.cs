@@ -17,7 +17,7 @@ namespace TordaVio
 
     private readonly Dictionary<string, List<GameObject>> _pools = new Dictionary<string, List<GameObject>>();
 
-    #region Authored methods
+    #region Unity methods
 
     private void Awake()
     {

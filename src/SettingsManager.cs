@@ -17,7 +17,7 @@ public class SettingsManager : MonoBehaviour
   public int CurrentPalette { get; private set; }
   public ControlType ControlType { get; private set; }
 
-  #region Authored methods
+  #region Unity methods
 
   private void Awake()
   {

@@ -12,7 +12,7 @@ public class ShopManager : MonoBehaviour
   public UIShopItem teabagSlot;
   public UIShopTeabags teabagWindow;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

@@ -9,7 +9,7 @@ public class SkullTutorial : MonoBehaviour
 
   private UIKeys _keys;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

@@ -6,7 +6,7 @@ public class SnapToBottom : MonoBehaviour
   public float pixelOffset;
   private Transform _t;
 
-  #region Authored methods
+  #region Unity methods
 
   private void Start()
   {

@@ -6,7 +6,7 @@ public class SnapToTop : MonoBehaviour
   public float pixelOffset;
   private Transform _t;
 
-  #region Authored methods
+  #region Unity methods
 
   private void Start()
   {

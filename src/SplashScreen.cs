@@ -14,7 +14,7 @@ public class SplashScreen : MonoBehaviour
 
   private bool _done;
 
-  #region Authored methods
+  #region Unity methods
 
   private IEnumerator Start()
   {

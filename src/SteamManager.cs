@@ -15,7 +15,7 @@ public class SteamManager : MonoBehaviour
   public static string Username { get; private set; } = "offline";
   public static string UserID { get; private set; } = "0";
 
-  #region Authored methods
+  #region Unity methods
 
   private void Awake()
   {

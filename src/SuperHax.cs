@@ -22,7 +22,7 @@ public class SuperHax : MonoBehaviour
 
   private bool _unlocked;
 
-  #region Authored methods
+  #region Unity methods
 
   /// <summary>
   /// Re-enabling starts the entry over.

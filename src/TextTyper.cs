@@ -15,7 +15,7 @@ public class TextTyper : MonoBehaviour
   private int _maxChars;
   private float _time;
 
-  #region Authored methods
+  #region Unity methods
 
   /// <summary>
   /// Restarts typing on re-enable. The label is absent on the very first enable, before Awake,

@@ -14,7 +14,7 @@ public class TimeManager : MonoBehaviour
 
   public static TimeManager Instance { get; private set; }
 
-  #region Authored methods
+  #region Unity methods
 
   private void Awake()
   {

@@ -4,7 +4,7 @@ public class UIBreadCounter : MonoBehaviour
 {
   public tk2dTextMesh label;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

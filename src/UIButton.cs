@@ -8,7 +8,7 @@ public class UIButton : MonoBehaviour
 
   private tk2dUIItem _uiItem;
 
-  #region Authored methods
+  #region Unity methods
 
   /// <summary>
   /// Fetches the item lazily because OnEnable can run before other setup.

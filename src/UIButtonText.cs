@@ -8,7 +8,7 @@ public class UIButtonText : MonoBehaviour
 
   private tk2dUIItem _uiItem;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

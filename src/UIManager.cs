@@ -11,7 +11,7 @@ public class UIManager : MonoBehaviour
 
   public int Level { get; private set; }
 
-  #region Authored methods
+  #region Unity methods
 
   private void Awake()
   {

@@ -6,7 +6,7 @@ public class UIMoniesCounter : MonoBehaviour
 
   private int _monies;
 
-  #region Authored methods
+  #region Unity methods
 
   private void OnEnable()
   {

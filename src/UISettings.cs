@@ -17,7 +17,7 @@ public class UISettings : MonoBehaviour
   // not close the panel too.
   private bool _ready;
 
-  #region Authored methods
+  #region Unity methods
 
   private void Awake()
   {
