@@ -411,9 +411,9 @@ public class AchievementManager : MonoBehaviour
         {
             if (!achievements.Contains(a.ID))
             {
-                int a1 = UserManager.TrinketCount();
-                int a2 = TrinketManager.Instance.PurchasableTrinkets();
-                if (a1 >= a2)
+                int owned = UserManager.TrinketCount();
+                int purchasable = TrinketManager.Instance.PurchasableTrinkets();
+                if (owned >= purchasable)
                 {
                     UserManager.GetAchievement(a);
                     return;

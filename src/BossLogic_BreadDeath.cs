@@ -81,8 +81,8 @@ public class BossLogic_BreadDeath : BossCommon {
 		yield return new WaitForSeconds(0.75f);
 
 		if (Stats.isAlive) {
-			GameObject gO = Instantiate(minionPrefab, minionSpawn.position, Quaternion.identity) as GameObject;
-			gO.GetComponent<MinionSpawner>().Set(Vector2.zero, -5.125f);
+			GameObject minion = Instantiate(minionPrefab, minionSpawn.position, Quaternion.identity) as GameObject;
+			minion.GetComponent<MinionSpawner>().Set(Vector2.zero, -5.125f);
 			UpdateAnimation();
 		}
 	}

@@ -66,8 +66,8 @@ public class BossLogic_BreadEaterPlant : BossCommon {
 		yield return new WaitForSeconds(0.25f);
 
 		if (Stats.isAlive) {
-			GameObject gO = Instantiate(minionPrefab, _t.position, Quaternion.identity) as GameObject;
-			gO.GetComponent<MinionSpawner>().Set(new Vector2(hopForce.x * (_left ? -1 : 1), hopForce.y) / 2f, _groundLevel);
+			GameObject minion = Instantiate(minionPrefab, _t.position, Quaternion.identity) as GameObject;
+			minion.GetComponent<MinionSpawner>().Set(new Vector2(hopForce.x * (_left ? -1 : 1), hopForce.y) / 2f, _groundLevel);
 			AudioManager.PlaySFX("Boss1Attack");
 		}
 	}

@@ -60,10 +60,10 @@ public class BossLogic_Dragon : BossCommon {
 		}
 	}
 
-	void AnimationComplete (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
+	void AnimationComplete (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip) {
 		// Walking resumes only when the attack clip ends, so the walk loop stays frozen until
 		// then.
-		if (_attacking && arg2.name == "DragonAttack") {
+		if (_attacking && clip.name == "DragonAttack") {
 			_attacking = false;
 
 			Animation.Animator.Play("DragonWalk");

@@ -18,7 +18,7 @@ public class BossLogic_Necromancer : BossCommon {
 	bool _alive = true;
 	float _hover;
 	float _gY;
-	float _lastSign;
+	float _lastSine;
 	float _spellTime;
 	bool _casting;
 
@@ -45,8 +45,8 @@ public class BossLogic_Necromancer : BossCommon {
 				float s = Mathf.Sin(_hover * hoverSpeed);
 				Vector3 newPos = _t.position;
 
-				Animation.Animator.SetFrame(_lastSign > s ? 0 : 1);
-				_lastSign = s;
+				Animation.Animator.SetFrame(_lastSine > s ? 0 : 1);
+				_lastSine = s;
 				// Hovers between gY plus hoverHeight and gY plus hoverHeight plus twice
 				// oscilation.
 				newPos.y = _gY + hoverHeight + oscilation + (s * oscilation);

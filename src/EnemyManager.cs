@@ -373,25 +373,25 @@ public class EnemyManager : MonoBehaviour
     {
         if (_comboTarget != null)
         {
-            bool flag = true;
+            bool matches = true;
             for (int i = 0; i < combo.Count; i++)
             {
                 if (i < _comboTarget.ComboKeys.Count)
                 {
                     if (combo[i] != _comboTarget.ComboKeys[i])
                     {
-                        flag = false;
+                        matches = false;
                         break;
                     }
                 }
                 else
                 {
-                    flag = false;
+                    matches = false;
                     break;
                 }
             }
 
-            if (flag)
+            if (matches)
             {
                 onComboProgress?.Invoke(combo);
                 

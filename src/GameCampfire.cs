@@ -31,7 +31,7 @@ public class GameCampfire : MonoBehaviour
     }
   }
 
-  private void FireDied(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+  private void FireDied(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
   {
     _animator.Play("FireIdle");
   }

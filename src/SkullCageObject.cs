@@ -29,7 +29,7 @@ public class SkullCageObject : MonoBehaviour
         _animator.Play("CageSwing");
     }
 
-    void OnComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+    void OnComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
     {
         _animator.Play("CageIdle");
     }

@@ -140,30 +140,30 @@ public class SuperHax : MonoBehaviour
       var mdb = MapDatabase.Load(mapDB);
       var pdb = PaletteDatabase.Load(paletteDB);
 
-      var bkeys = new List<int>();
-      var akeys = new List<int>();
-      var ckeys = new List<int>();
-      var pkeys = new List<int>();
+      var customerKeys = new List<int>();
+      var achievementKeys = new List<int>();
+      var bakerKeys = new List<int>();
+      var paletteKeys = new List<int>();
 
       foreach (var e in edb.Enemies)
-        bkeys.Add(e.ID);
+        customerKeys.Add(e.ID);
       foreach (var a in adb.Achievements)
-        akeys.Add(a.ID);
+        achievementKeys.Add(a.ID);
       foreach (var b in bdb.Bakers)
       {
         if (!b.EarlyAccess || EarlyAccessManager.Instance.hasAccess)
-          ckeys.Add(b.ID);
+          bakerKeys.Add(b.ID);
       }
       foreach (var p in pdb.Palettes)
       {
         if (!p.EarlyAccess || EarlyAccessManager.Instance.hasAccess)
-          pkeys.Add(p.ID);
+          paletteKeys.Add(p.ID);
       }
 
-      SD.SaveList<int>("customerIndex", bkeys, SteamManager.Username);
-      SD.SaveList<int>("achievementIndex", akeys, SteamManager.Username);
-      SD.SaveList<int>("bakerIndex", ckeys, SteamManager.Username);
-      SD.SaveList<int>("paletteIndex", pkeys, SteamManager.Username);
+      SD.SaveList<int>("customerIndex", customerKeys, SteamManager.Username);
+      SD.SaveList<int>("achievementIndex", achievementKeys, SteamManager.Username);
+      SD.SaveList<int>("bakerIndex", bakerKeys, SteamManager.Username);
+      SD.SaveList<int>("paletteIndex", paletteKeys, SteamManager.Username);
 
       foreach (var map in mdb.Maps)
       {

@@ -25,7 +25,7 @@ public class UIAchievements : UIWindow
     public int itemsPerPage = 9;
     private int _page;
     private List<UIAchievementItem> _items = new List<UIAchievementItem>();
-    private List<int> _achievements = new List<int>();
+    private List<int> _earnedIDs = new List<int>();
 
     void OnEnable()
     {
@@ -56,15 +56,15 @@ public class UIAchievements : UIWindow
 
         for (int i = 0; i < _items.Count; i++)
         {
-            int id = i + (_page * itemsPerPage);
+            int index = i + (_page * itemsPerPage);
 
             // Every slot is deselected before it is refilled, so no highlight carries over from
             // the previous page.
             _items[i].Deselect();
 
-            if (id < achievements.Count)
+            if (index < achievements.Count)
             {
-                _items[i].Set(achievements[id], _achievements.Contains(achievements[id].ID));
+                _items[i].Set(achievements[index], _earnedIDs.Contains(achievements[index].ID));
                 if (i == 0)
                 {
                     // The first slot on each page is selected, so pad input always has a starting
@@ -115,7 +115,7 @@ public class UIAchievements : UIWindow
         base.Show();
 
         // Get achievements
-        _achievements = SD.LoadList<int>("achievementIndex", SteamManager.Username, new List<int>());
+        _earnedIDs = SD.LoadList<int>("achievementIndex", SteamManager.Username, new List<int>());
 
         LoadPage();
     }

@@ -37,7 +37,7 @@ public class UINavigator : MonoBehaviour
 
     private tk2dUIItem _uiItem;
     private UIKeys _keys;
-    private bool _wait = false;
+    private bool _inputReady = false;
 
     /// <summary>
     /// Runs every time the UINavigator is activated.
@@ -95,7 +95,7 @@ public class UINavigator : MonoBehaviour
             {
                 // Prevents another level of navigation from being
                 // executed prematurely.
-                if (_wait)
+                if (_inputReady)
                 {
                     /*
                         If an action input has been pressed:
@@ -173,7 +173,7 @@ public class UINavigator : MonoBehaviour
                 }
                 else
                 {
-                    _wait = true;
+                    _inputReady = true;
                 }
 
             }
@@ -230,8 +230,8 @@ public class UINavigator : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
         isSelected = true;
-        // Resetting _wait makes the next Update skip input for one frame.
-        _wait = false;
+        // Clearing _inputReady makes the next Update skip input for one frame.
+        _inputReady = false;
         _uiItem.HoverOver(null);
         if (onSelected != null)
         {

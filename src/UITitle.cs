@@ -9,7 +9,7 @@ public class UITitle : MonoBehaviour
     public GameObject earlyAccessUnlocks;
     public GameObject theaterWindow;
 
-    private int _p = 1;
+    private int _palette = 1;
 
     void OnEnable()
     {
@@ -23,8 +23,8 @@ public class UITitle : MonoBehaviour
 
     IEnumerator Start()
     {
-        // The value is read into _p but nothing in this class uses it.
-        _p = SettingsManager.Instance.CurrentPalette;
+        // The value is read into _palette but nothing in this class uses it.
+        _palette = SettingsManager.Instance.CurrentPalette;
         settings.SetActive(false);
         earlyAccessButton.gameObject.SetActive(false);
         earlyAccessUnlocks.SetActive(false);

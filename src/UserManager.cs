@@ -376,17 +376,17 @@ public static class UserManager
     public static int TrinketCount()
     {
         var list = SD.LoadList("trinketIndex", SteamManager.Username, new List<int>());
-        int x = 0;
-        foreach(var trinket in list)
+        int count = 0;
+        foreach(var id in list)
         {
-            var t = TrinketManager.Instance.Get(trinket);
+            var trinket = TrinketManager.Instance.Get(id);
 
-            if (t != null && t.Price > 0)
+            if (trinket != null && trinket.Price > 0)
             {
-                x++;
+                count++;
             }
         }
 
-        return x;
+        return count;
     }
 }
