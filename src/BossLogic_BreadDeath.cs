@@ -81,7 +81,7 @@ public class BossLogic_BreadDeath : BossCommon {
 		yield return new WaitForSeconds(0.75f);
 
 		if (Stats.isAlive) {
-			GameObject minion = Instantiate(minionPrefab, minionSpawn.position, Quaternion.identity) as GameObject;
+			GameObject minion = Instantiate(minionPrefab, minionSpawn.position, Quaternion.identity);
 			minion.GetComponent<MinionSpawner>().Set(Vector2.zero, -5.125f);
 			UpdateAnimation();
 		}

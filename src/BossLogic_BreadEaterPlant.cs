@@ -66,7 +66,7 @@ public class BossLogic_BreadEaterPlant : BossCommon {
 		yield return new WaitForSeconds(0.25f);
 
 		if (Stats.isAlive) {
-			GameObject minion = Instantiate(minionPrefab, _t.position, Quaternion.identity) as GameObject;
+			GameObject minion = Instantiate(minionPrefab, _t.position, Quaternion.identity);
 			minion.GetComponent<MinionSpawner>().Set(new Vector2(hopForce.x * (_left ? -1 : 1), hopForce.y) / 2f, _groundLevel);
 			AudioManager.PlaySFX("Boss1Attack");
 		}

@@ -114,7 +114,7 @@ public class EnemyManager : MonoBehaviour
                 {
                     if (prefab.name.Equals(map.BossPrefab))
                     {
-                        _boss = (GameObject)Instantiate(prefab, bossSpawnPoint.position, Quaternion.identity);
+                        _boss = Instantiate(prefab, bossSpawnPoint.position, Quaternion.identity);
                         _spawnList.Add(_boss); 
                         _bossList.Add(_boss);
                         onSpawned?.Invoke(false, _spawnList.Count);
@@ -236,7 +236,7 @@ public class EnemyManager : MonoBehaviour
 
     public void SpawnEnemy(GameObject prefab, Enemy enemy, Vector3 position, bool bossMob)
     {
-        GameObject tmpObject = (GameObject)Instantiate(prefab, position, Quaternion.identity);
+        GameObject tmpObject = Instantiate(prefab, position, Quaternion.identity);
         EnemyCommon ec = tmpObject.GetComponent<EnemyCommon>();
         ec.Stats.ID = enemy.ID;
         ec.Stats.PocketChange = enemy.PocketChange;

@@ -178,7 +178,7 @@ public class EnemyMovement_BreadBot : EnemyMovement
         }
 
         //Spawn drone
-        GameObject drone = Instantiate(dronePrefab, droneSpawn.position, Quaternion.identity) as GameObject;
+        GameObject drone = Instantiate(dronePrefab, droneSpawn.position, Quaternion.identity);
 
         //Drone's bot connection in order for drone to communciate back to the bot
         _drone = drone.GetComponent<EnemyDrone>();

@@ -39,7 +39,7 @@ public class UIPaletteItem : MonoBehaviour
             MaterialPropertyBlock propertyBlock = new MaterialPropertyBlock();
             display.GetPropertyBlock(propertyBlock);
             // Locked entries preview with palette index 0 rather than their own colours.
-            propertyBlock.SetFloat("_Palette", (float)(unlocked ? palette.Index : 0));
+            propertyBlock.SetFloat("_Palette", unlocked ? palette.Index : 0);
             display.SetPropertyBlock(propertyBlock);
             if (SettingsManager.Instance) { SetSelected(SettingsManager.Instance.CurrentPalette == _palette.Index); }
             if (unlocked)
